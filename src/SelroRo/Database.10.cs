@@ -5,8 +5,6 @@ using System.Data.Odbc;
 using System.IO;
 
 using Teltevik.entities.request;
-using Teltevik.service;
-using Teltevik.database;
 
 namespace SelroRo
 {

@@ -158,7 +158,7 @@ namespace SelroRo
                 "Lyd", 
                 false, 
 				"",
-                new byte[0]);
+                new byte[0], geolocationEnabled);
 
             // The picture and audio items start with an empty byte array. Only the picture item
             // takes the geolocation flag.
@@ -566,7 +566,7 @@ namespace SelroRo
                 "Lyd", 
                 false, 
 				"",
-                new byte[0]);
+                new byte[0], geolocationEnabled);
  
 			// create the element from the dataItems
 			int j = 1;
@@ -641,7 +641,7 @@ namespace SelroRo
                     "Lyd", 
                     false, 
 				    "",
-                    new byte[0]);
+                    new byte[0], geolocationEnabled);
 
                 // Slot j + cnt places the sampling places after the preparedness element and never
                 // overwrites slot 0.
@@ -796,7 +796,7 @@ namespace SelroRo
                 "Lyd", 
                 false, 
 				"",
-                new byte[0]);
+                new byte[0], geolocationEnabled);
 
             // Always 15 items once a row exists. The standard-comment select and the inspection
             // comment share the "Bygning" section ids with the picture and audio items.

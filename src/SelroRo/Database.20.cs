@@ -4,7 +4,7 @@ using Teltevik.entities.request;
 
 namespace SelroRo
 {
-    public class Database
+    public partial class Database
     {
         /// <summary>
         /// Builds the "Øvrig teknik" page from the first row of "OtherTechnique1", plus one element

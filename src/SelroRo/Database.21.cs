@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-using Teltevik.entities.result;
 using Teltevik.entities.request;
 using System.IO.Compression;
 

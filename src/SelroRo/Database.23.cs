@@ -12,7 +12,7 @@ namespace SelroRo
     /// Builds checklist elements for the well section from the tables of one inspection DataSet,
     /// addressed by fixed table names and fixed column positions.
     /// </summary>
-    public class Database
+    public partial class Database
     {
         /// <summary>
         /// Returns one GroupElement per row of BoringInfo1, so no wells gives an empty array. Every

@@ -10,6 +10,7 @@ using ConvertGPS;
 
 using Teltevik.entities.request;
 using Teltevik.entities.response;
+using DataItem = Teltevik.entities.response.DataItem;
 using System.Data.SqlClient;
 using System.Diagnostics;
 

@@ -369,15 +369,6 @@ namespace SelroRo
         #region generic update methods
 
         /// <summary>
-        /// Doubles single quotes so the value can sit inside a '...' literal. null stays null, and
-        /// concatenating it then gives the empty string, so SqlLiteral(null) yields ''.
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
-        /// <summary>
         /// Wraps the value in quotes. Every value, including numbers, is therefore passed to SQL as
         /// a string literal.
         /// </summary>

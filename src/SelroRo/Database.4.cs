@@ -5,12 +5,6 @@ namespace SelroRo
 {
     public partial class Database
     {
-        private static string EscapeSqlLiteral(string text)
-        {
-            if (text == null)
-                return text;
-            return text.Replace("\\", "\\\\").Replace("'", "''");
-        }
         private static string NumericSqlLiteral(string text)
         {
             if (string.IsNullOrEmpty(text))

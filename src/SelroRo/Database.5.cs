@@ -8,15 +8,6 @@ namespace SelroRo
         #region SQL UPDATE
 
         /// <summary>
-        /// Wraps a value as a T-SQL string literal, doubling each single quote, for example O'Neil
-        /// becomes 'O''Neil'.
-        /// </summary>
-        private static string SqlLiteral(string value)
-        {
-            return "'" + value.Replace("'", "''") + "'";
-        }
-
-        /// <summary>
         /// Wraps a name in brackets, doubling any closing bracket, so the column name is read as
         /// one identifier.
         /// </summary>

@@ -338,10 +338,5 @@ namespace SelroRo
       string sql = "SELECT COALESCE((SELECT '0' FROM geo_ext_appl_version_expired WHERE appl_id = " + appl_id + " AND version_number = " + version_number + "), '1')";
       return sql;
     }
-
-    private static string SqlLiteral(string value)
-    {
-      return "'" + (value ?? "").Replace("'", "''") + "'";
-    }
   }
 }

@@ -6,9 +6,6 @@ using SelroRo;
 using Teltevik;
 using Teltevik.entities;
 using Teltevik.entities.request;
-using Teltevik.LogManagement;
-using Teltevik.DynJasperIntegration;
-using Teltevik.DynPdfIntegration;
 
 namespace SelroRo
 {

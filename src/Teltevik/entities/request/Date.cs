@@ -25,6 +25,15 @@ namespace Teltevik.entities.request
             Value = ConvertDate(value);
         }
 
+        public void Create(string id, string label, bool mandatory, bool readOnly, string dateAsXMLstring)
+        {
+            Id = id;
+            Label = label;
+            Mandatory = mandatory;
+            ReadOnly = readOnly;
+            Value = ConvertDate(dateAsXMLstring);
+        }
+
         public string MinValue
         {
             get { return minValue; }
