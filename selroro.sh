@@ -42,9 +42,9 @@ wait_for_port() {
     return 1
 }
 
-dotnet build SelroRo.csproj -v q -nologo
-dotnet build stubs/SqlServer -v q -nologo
-dotnet build stubs/Teltevik -v q -nologo
+dotnet build SelroRo.csproj -v q -nologo -clp:NoSummary
+dotnet build stubs/SqlServer -v q -nologo -clp:NoSummary
+dotnet build stubs/Teltevik -v q -nologo -clp:NoSummary
 
 if [ "$mode" = test ]; then rm -rf "$run"; fi
 mkdir -p "$run/eventlog" "$run/teltevik"

@@ -11,7 +11,7 @@ namespace SelroRo.Tests
     public class UploadExchangeTests
     {
         [Fact]
-        public void UploadInspection_PostsTheFormAndReturnsTheServersResponse()
+        public async Task UploadInspection_PostsTheFormAndReturnsTheServersResponse()
         {
             int port = TestPorts.Free();
             var listener = new HttpListener();
@@ -48,7 +48,7 @@ namespace SelroRo.Tests
 
             System.Exception error;
             Teltevik.entities.response.Response response = new TeltevikService(conf, null).UploadInspection(main, relation, out error);
-            server.Wait(10000);
+            await Task.WhenAny(server, Task.Delay(10000));
             listener.Stop();
 
             Assert.Null(error);

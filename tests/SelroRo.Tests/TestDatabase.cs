@@ -1,0 +1,70 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SelroRo.Tests
+{
+    /// <summary>
+    /// The database the service uses, reached the way the service reaches it (App.config, the SQL
+    /// Server stand-in that ./selroro.sh test starts).
+    /// </summary>
+    internal static class TestDatabase
+    {
+        static string ConnectionString
+        {
+            get
+            {
+                var settings = ConfigurationManager.AppSettings;
+                return "Server=" + settings["ServerName"] + ";Database=" + settings["DatabaseName"] + ";User ID=" + settings["UserId"] + ";Password=" + settings["Password"] + ";";
+            }
+        }
+
+        public static string RepositoryFile(string relativePath)
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, relativePath)))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, relativePath);
+        }
+
+        /// <summary>Empties every table and puts back the rows of a first start (db/data.sql).</summary>
+        public static void Reset()
+        {
+            foreach (DataRow table in Query("SELECT table_name FROM information_schema.tables WHERE table_schema = 'public'").Rows)
+                Execute("TRUNCATE TABLE " + table[0]);
+            Execute(File.ReadAllText(RepositoryFile("db/data.sql")));
+        }
+
+        public static void Execute(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            using (var command = new SqlCommand(sql, connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
+        public static DataTable Query(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            using (var adapter = new SqlDataAdapter(sql, connection))
+            {
+                var table = new DataTable();
+                adapter.Fill(table);
+                return table;
+            }
+        }
+
+        public static string Scalar(string sql)
+        {
+            DataTable table = Query(sql);
+            return table.Rows.Count == 0 ? null : table.Rows[0][0].ToString();
+        }
+    }
+}
