@@ -21,7 +21,7 @@ namespace SelroRo.Tests
         {
             public void Work()
             {
-                new global::SelroRo.SelroRo().Work();
+                ServiceHost.Work();
             }
         }
 
@@ -55,7 +55,7 @@ namespace SelroRo.Tests
             TestDatabase.Execute("UPDATE sfc_queueserver SET active = '0'");
             var events = new ServiceEvents();
 
-            new global::SelroRo.SelroRo().Work();
+            ServiceHost.Work();
 
             EventLogEntry entry = Assert.Single(events.New());
             Assert.Equal(EventLogEntryType.Warning, entry.EntryType);
@@ -69,7 +69,7 @@ namespace SelroRo.Tests
             TestDatabase.Execute("UPDATE programsetup SET value = '12.2.9' WHERE parm = 'databasever'");
             var events = new ServiceEvents();
 
-            new global::SelroRo.SelroRo().Work();
+            ServiceHost.Work();
 
             EventLogEntry entry = Assert.Single(events.New());
             Assert.Equal(EventLogEntryType.Warning, entry.EntryType);
@@ -84,7 +84,7 @@ namespace SelroRo.Tests
             TestDatabase.Execute("UPDATE programsetup SET value = '12.10.0' WHERE parm = 'databasever'");
             var events = new ServiceEvents();
 
-            new global::SelroRo.SelroRo().Work();
+            ServiceHost.Work();
 
             Assert.Empty(events.New());
             Assert.Equal("10", TestDatabase.Scalar("SELECT runintervalseconds FROM sfc_queueserver"));
@@ -97,7 +97,7 @@ namespace SelroRo.Tests
             string extId = TeltevikStandIn.Upload();
             TestDatabase.Execute("INSERT INTO sfc_queueitem (commandsequenceid, queueserverid, commandaction, commandobjectid, commandstate) VALUES (1, 'MICRO', 'Delete', '42|7|" + extId + "', 1)");
 
-            new global::SelroRo.SelroRo().Work();
+            ServiceHost.Work();
 
             Assert.False(TeltevikStandIn.HasForm(extId));
             Assert.Equal("0", TestDatabase.Scalar("SELECT COUNT(*) FROM sfc_queuelog WHERE messagetext LIKE 'Tilsyn kunne ikke slettes%'"));

@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -59,6 +60,12 @@ namespace SelroRo.Tests
                 adapter.Fill(table);
                 return table;
             }
+        }
+
+        /// <summary>The first column of every row, joined with ','.</summary>
+        public static string Values(string sql)
+        {
+            return string.Join(",", Query(sql).Rows.Cast<DataRow>().Select(row => row[0].ToString()));
         }
 
         public static string Scalar(string sql)
