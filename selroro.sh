@@ -71,7 +71,7 @@ wait_for_port "$TELTEVIK_PORT" || { cat "$run/teltevik.log" >&2; exit 1; }
 export MONO_IOMAP=all MONO_EVENTLOG_TYPE="local:$run/eventlog" LANG=da_DK.UTF-8
 export SELRORO_RUN="$run" SELRORO_TELTEVIK_DIR="$run/teltevik"
 if [ "$mode" = test ]; then
-    dotnet test tests/SelroRo.Tests
+    dotnet test tests/SelroRo.Tests "${@:2}"
 else
     echo "SelroRo runs; event log in $run/eventlog, stand-in logs in $run. Ctrl-C stops it all."
     cd bin/Debug/net48

@@ -408,9 +408,9 @@ namespace SelroRo
 
     private string GetInspectionTitle(ref DataSet inspectionDataSet)
     {
-      // The title is "Tilsyn af" plus the company name and the optional name-and-type suffix. The
-      // template name is not part of it.
-      return "Tilsyn af " + GetCompanyName(ref inspectionDataSet) + GetInspecNameAndType(ref inspectionDataSet);
+      // The title is "Tilsyn af" plus the company name, the optional name-and-type suffix and the
+      // optional template name suffix.
+      return "Tilsyn af " + GetCompanyName(ref inspectionDataSet) + GetInspecNameAndType(ref inspectionDataSet) + GetTemplateName(ref inspectionDataSet);
     }
 
     private string GetInspectionDescription(ref DataSet inspectionDataSet)

@@ -405,7 +405,7 @@ namespace SelroRo
         private string GetAnswer(string answer)
         {
             if (answer.Equals("1")) { return "Ja"; }
-            if (answer.Equals("2")) { return "Nej"; }
+            if (answer.Equals("0")) { return "Nej"; }
             if (answer.Equals("8")) { return "Irrelevant"; }
 
             return "Ej oplyst";

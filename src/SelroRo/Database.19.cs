@@ -272,15 +272,14 @@ namespace SelroRo
                     );
 
                     // The slot is offset by filterRows so oxygenation elements never overwrite
-                    // filter elements. The position passed to Create restarts at j + 1, though, so
-                    // both groups number from 1.
+                    // filter elements, and they are numbered on after the filters.
                     elementListFiltration[j + filterRows] = new DataElement();
                     elementListFiltration[j + filterRows].Create(
                         CreateConditionId(itemArray[0].ToString(), "wcat_oxygenation", "", "Iltning/Reaktion"),
                         "Iltning/Reaktion nr. " + itemArray[1].ToString(),
                         CreateLabel("b") + GetSelectedValue(typeList),
                         dataItems,
-                        j + 1
+                        j + filterRows + 1
                     );
                 }
 

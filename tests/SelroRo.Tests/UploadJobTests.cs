@@ -1,0 +1,146 @@
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Xunit;
+
+namespace SelroRo.Tests
+{
+    /// <summary>SelroRo.UploadInspections through Work(): queue items with commandaction 'Send'.</summary>
+    public class UploadJobTests
+    {
+        static readonly XNamespace Form = "PrireVexTeltevik";
+
+        public UploadJobTests()
+        {
+            TestDatabase.Reset();
+            new Database(null).InsertSFC_QueueServerRecord();
+            TestDatabase.Execute("UPDATE sfc_queueserver SET runintervalseconds = NULL");
+            TeltevikStandIn.Clear();
+        }
+
+        static void Load(string dataFile)
+        {
+            TestDatabase.Execute(File.ReadAllText(TestDatabase.RepositoryFile("tests/SelroRo.Tests/data/" + dataFile)));
+        }
+
+        static void QueueSend(int id, string objectId)
+        {
+            TestDatabase.Execute("INSERT INTO sfc_queueitem (commandsequenceid, queueserverid, commandaction, commandobjectid, commandstate) VALUES (" + id + ", 'MICRO', 'Send', '" + objectId + "', 1)");
+        }
+
+        /// <summary>The uploaded form of the queue item, after checking that it was marked uploaded with its ext_id.</summary>
+        static XElement UploadedForm(int id, string objectId)
+        {
+            string[] item = TestDatabase.Scalar("SELECT commandaction + '|' + commandobjectid + '|' + CONVERT(VARCHAR, commandstate) FROM sfc_queueitem WHERE commandsequenceid = " + id).Split('|');
+            Assert.Equal("Retrieve|" + objectId, item[0] + "|" + item[1] + "|" + item[2]);
+            Assert.Equal("2", item[4]);
+            return TeltevikStandIn.Form(item[3]).Root;
+        }
+
+        static string[] Labels(XElement parent, string type)
+        {
+            return parent.Element(Form + "ElementList").Elements(Form + "Element").Where(e => (string)e.Attribute("type") == type).Select(e => (string)e.Element(Form + "Label")).ToArray();
+        }
+
+        static XElement Element(XElement form, string label)
+        {
+            return form.Descendants(Form + "Element").First(e => (string)e.Element(Form + "Label") == label);
+        }
+
+        [Fact]
+        public void StandardAggregateInspection_IsSentWithAGroupPerSystemTypeAndOnlyOnce()
+        {
+            Load("aggregate.sql");
+            QueueSend(1, "42|7");
+
+            ServiceHost.Work();
+            ServiceHost.Work();
+
+            XElement form = UploadedForm(1, "42|7");
+            Assert.Equal(Form + "Main", form.Name);
+            Assert.Equal("Tilsyn af Smedens Værksted - Basistilsyn (Basis) (Værksteder)", (string)form.Element(Form + "Label"));
+            Assert.Equal(new[] { "Tilsyn" }, Labels(form, "DataElement"));
+            Assert.Equal(new[] { "Basisoplysninger", "Olie- og kemikalietanke", "Støj" }, Labels(form, "GroupElement"));
+            Assert.Contains(form.Descendants(Form + "Value"), v => v.Value == "Smedens Værksted");
+            Assert.Contains(form.Descendants(Form + "Label"), l => l.Value == "Kontrolpunkt: Tankens tilstand");
+            Assert.Equal(1, TeltevikStandIn.FormCount());
+        }
+
+        [Fact]
+        public void ControlOnlyInspection_HoldsOnlyTheControlElements()
+        {
+            Load("aggregate.sql");
+            TestDatabase.Execute("UPDATE ind_inspec_real SET terminal_inspec_mode = 'ctrl'");
+            QueueSend(1, "42|7");
+
+            ServiceHost.Work();
+
+            XElement form = UploadedForm(1, "42|7");
+            Assert.Equal(new[] { "Tilsyn", "Kontrolpunkt: Tankens tilstand", "Kontrolpunkt: Støjkilder" }, Labels(form, "DataElement"));
+            Assert.Empty(Labels(form, "GroupElement"));
+        }
+
+        [Fact]
+        public void WaterInspection_InsertsTheAutoRecordsAndSendsTheWaterSections()
+        {
+            Load("water.sql");
+            QueueSend(1, "43|8");
+
+            ServiceHost.Work();
+
+            Assert.Equal("11", TestDatabase.Scalar("SELECT tf_seq_no FROM wcat_treatment_facility WHERE site_seq_no = 8"));
+            Assert.Equal("11", TestDatabase.Scalar("SELECT tf_seq_no FROM wcat_filter"));
+            XElement form = UploadedForm(1, "43|8");
+            string[] sections = Labels(form, "GroupElement").Concat(Labels(form, "DataElement")).ToArray();
+            foreach (string section in new[] { "Tilsyn", "Basisoplysninger", "Beredskab/Egenkontrol og prøvetagningssteder", "Bygning (behandlingsanlæg)", "Filtre og iltning/reaktion", "Skyllevand og skyllepumper", "Samlet vurdering" })
+                Assert.Contains(section, sections);
+        }
+
+        [Fact]
+        public void WaterInspection_NumbersOxygenationAfterTheFiltersAndShowsAStoredNejAsNej()
+        {
+            Load("water.sql");
+            TestDatabase.Execute("INSERT INTO wcat_water_tower (tower_seq_no, site_seq_no, element_no, ventilation, overflow) VALUES (501, 8, 'VT1', '0', '1')");
+            QueueSend(1, "43|8");
+
+            ServiceHost.Work();
+
+            XElement form = UploadedForm(1, "43|8");
+            Assert.Equal("1", (string)Element(form, "Filter nr. auto").Element(Form + "DisplayOrder"));
+            Assert.Equal("2", (string)Element(form, "Iltning/Reaktion nr. auto").Element(Form + "DisplayOrder"));
+            XElement ventilation = form.Descendants(Form + "Element").First(e => ((string)e.Element(Form + "Id")).StartsWith("wcat_inspec_report$attr_condition$") && ((string)e.Element(Form + "Id")).Contains("$wcat_water_tower$ventilation$"));
+            Assert.Equal("Default: Nej", (string)ventilation.Element(Form + "Description"));
+        }
+
+        [Fact]
+        public void InspectionThatCannotBeBuilt_IsLoggedAndMarkedFailed()
+        {
+            Load("aggregate.sql");
+            TestDatabase.Execute("DELETE FROM site");
+            QueueSend(1, "42|7");
+
+            ServiceHost.Work();
+
+            Assert.Equal("1", TestDatabase.Values("SELECT commandsequenceid FROM sfc_queuelog WHERE messagetext LIKE 'Tilsyn kunne ikke genereres.%'"));
+            Assert.Equal("Failed 4", TestDatabase.Scalar("SELECT commandaction + ' ' + CONVERT(VARCHAR, commandstate) FROM sfc_queueitemlog WHERE commandsequenceid = 1"));
+            Assert.Equal(0, TeltevikStandIn.FormCount());
+        }
+
+        [Fact]
+        public void ErrorAnswerFromTheServer_IsLoggedWithItsMessageAndTheItemStaysQueued()
+        {
+            Load("aggregate.sql");
+            TestDatabase.Execute("UPDATE app_settings SET app_value = 'wrong-token' WHERE app_key = 'token'");
+            QueueSend(1, "42|7");
+            var events = new ServiceEvents();
+
+            ServiceHost.Work();
+
+            string expected = "Tilsyn kunne ikke afsendes. queue_id = 1, insp_seq_no = 42, site_id = 7, ext_id = . Teltevik fejlmeddelelse: Invalid or missing token";
+            Assert.Equal(expected, TestDatabase.Scalar("SELECT messagetext FROM sfc_queuelog WHERE commandsequenceid = 1"));
+            Assert.Contains(events.New(), e => e.EntryType == EventLogEntryType.Error && e.Message == expected);
+            Assert.Equal("Send|42|7|1", TestDatabase.Scalar("SELECT commandaction + '|' + commandobjectid + '|' + CONVERT(VARCHAR, commandstate) FROM sfc_queueitem"));
+        }
+    }
+}
