@@ -49,8 +49,8 @@ namespace SelroRo
                                  **************************/
 
                                 case "site":
-                                    sqlUpdate = Sql_Update_site(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_site(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 /**************************
@@ -58,204 +58,204 @@ namespace SelroRo
                                  **************************/
 
                                 case "ind_industry":
-                                    sqlUpdate = Sql_Update_ind_industry(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_industry(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_descr_product":  
-                                    sqlUpdate = Sql_Update_ind_descr_product(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_descr_product(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_env_assesment":
-                                    sqlUpdate = Sql_Update_ind_env_assesment(answerParts[1], answerParts[2], answerParts[3], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_env_assesment(answerParts[1], answerParts[2], answerParts[3], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_surroundings":  
-                                    sqlUpdate = Sql_Update_ind_surroundings(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_surroundings(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "bld_land_reg_contam":  
-                                    sqlUpdate = Sql_Update_bld_land_reg_contam(answerParts[1], answerParts[2], answerParts[3], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_bld_land_reg_contam(answerParts[1], answerParts[2], answerParts[3], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "bld_land_reg_report":  
-                                    sqlUpdate = Sql_Update_bld_land_reg_report(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_bld_land_reg_report(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_air_emis_source":  
-                                    sqlUpdate = Sql_Update_ind_air_emis_source(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_air_emis_source(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_air_emis_process":  
-                                    sqlUpdate = Sql_Update_ind_air_emis_process(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_air_emis_process(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_heating":  
-                                    sqlUpdate = Sql_Update_ind_heating(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_heating(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_w_water_amount":  
-                                    sqlUpdate = Sql_Update_ind_w_water_amount(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerParts[5], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_w_water_amount(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerParts[5], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_w_water_subst":  
-                                    sqlUpdate = Sql_Update_ind_w_water_subst(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_w_water_subst(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "tank_oil_separator":  
-                                    sqlUpdate = Sql_Update_tank_oil_separator(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_tank_oil_separator(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "tank_sand_trap":  
-                                    sqlUpdate = Sql_Update_tank_sand_trap(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_tank_sand_trap(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
                                 
                                 case "ind_haz_waste_storage":  
-                                    sqlUpdate = Sql_Update_ind_haz_waste_storage(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_haz_waste_storage(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "wst_x_prod_exemp_eak_fractions":  
-                                    sqlUpdate = Sql_Update_wst_x_prod_exemp_eak_fractions(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_wst_x_prod_exemp_eak_fractions(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_noise":  
-                                    sqlUpdate = Sql_Update_ind_noise(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_noise(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "tank":  
-                                    sqlUpdate = Sql_Update_tank(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_tank(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_rawmaterial":  
-                                    sqlUpdate = Sql_Update_ind_rawmaterial(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_rawmaterial(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_waste_production":  
-                                    sqlUpdate = Sql_Update_ind_waste_production(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_waste_production(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "wst_transp_quantities":  
-                                    sqlUpdate = Sql_Update_wst_transp_quantities(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_wst_transp_quantities(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "wst_datasheet":  
-                                    sqlUpdate = Sql_Update_wst_datasheet(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_wst_datasheet(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 /******************************
                                  *         Agriculture        *
                                  ******************************/
                                 case "agr_subst_used":  
-                                    sqlUpdate = Sql_Update_agr_subst_used(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_subst_used(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 /*****************************
                                  *     Task-specific info    *
                                  *****************************/
                                 case "agr_storage_tank":  
-                                    sqlUpdate = Sql_Update_agr_storage_tank(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_tank(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_site_lay_out":  
-                                    sqlUpdate = Sql_Update_agr_storage_site_lay_out(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_site_lay_out(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_site_dist_req":  
-                                    sqlUpdate = Sql_Update_agr_storage_site_dist_req(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_site_dist_req(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_site_cover":  
-                                    sqlUpdate = Sql_Update_agr_storage_site_cover(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_site_cover(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_site_risk":  
-                                    sqlUpdate = Sql_Update_agr_storage_site_risk(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_site_risk(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_tank_general":  
-                                    sqlUpdate = Sql_Update_agr_storage_tank_general(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_tank_general(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_tank_risk":  
-                                    sqlUpdate = Sql_Update_agr_storage_tank_risk(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_tank_risk(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_tank_alarm":  
-                                    sqlUpdate = Sql_Update_agr_storage_tank_alarm(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_tank_alarm(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_tank_control":  
-                                    sqlUpdate = Sql_Update_agr_storage_tank_control(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_tank_control(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_tank_log":  
-                                    sqlUpdate = Sql_Update_agr_storage_tank_log(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_tank_log(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_tank_pump":  
-                                    sqlUpdate = Sql_Update_agr_storage_tank_pump(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_tank_pump(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_storage_tank_drainage":  
-                                    sqlUpdate = Sql_Update_agr_storage_tank_drainage(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_storage_tank_drainage(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
                                 
                                 case "agr_arrangement":  
-                                    sqlUpdate = Sql_Update_agr_arrangement(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerParts[5], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_arrangement(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerParts[5], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_lease":  
-                                    sqlUpdate = Sql_Update_agr_lease(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerParts[5], answerParts[6], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_lease(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerParts[5], answerParts[6], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "ind_enforce":  
-                                    sqlUpdate = Sql_Update_ind_enforce(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_enforce(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_w_water_emis":  
-                                    sqlUpdate = Sql_Update_agr_w_water_emis(answerParts[1], answerParts[2], answerParts[3], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_w_water_emis(answerParts[1], answerParts[2], answerParts[3], answerText);
+                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 case "agr_washing_site":  
-                                    sqlUpdate = Sql_Update_agr_washing_site(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_agr_washing_site(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 /******************************
@@ -263,8 +263,8 @@ namespace SelroRo
                                  ******************************/
 
                                 case "ind_evaluation":  
-                                    sqlUpdate = Sql_Update_ind_evaluation(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_evaluation(answerParts[1], answerParts[2], answerParts[3], answerParts[4], answerText);
+                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 /******************************
@@ -279,8 +279,8 @@ namespace SelroRo
                                         switch (answerParts[1])
                                         {
                                             case "Comment":
-                                                sqlUpdate = Sql_Update_Comment(answerParts[2], answerParts[3], answerText.Replace("'", "''"));
-                                                if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, "ind_inspec_report", "control_comments", answerText.Replace("'", "''"), eventLogSource);
+                                                sqlUpdate = Sql_Update_Comment(answerParts[2], answerParts[3], answerText);
+                                                if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, "ind_inspec_report", "control_comments", answerText, eventLogSource);
                                                 break;
                                             case "Picture":
                                                 seq_no = Get_seq_no("ind_inspec_report_media");
@@ -313,16 +313,16 @@ namespace SelroRo
                                 ***********************/
 
                                 case "ind_inspec_real":
-                                    sqlUpdate = Sql_Update_ind_inspec_real(answerParts[1], answerParts[2], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_inspec_real(answerParts[1], answerParts[2], answerText);
+                                    if (!UpdateDB(sqlUpdate))ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 /***********************
                                 *    Check Answer     *
                                 ***********************/
                                 case "ind_inspec_report":
-                                    sqlUpdate = Sql_Update_ind_inspec_report(answerParts[1], answerParts[2], answerParts[3], answerText.Replace("'", "''"));
-                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText.Replace("'", "''"), eventLogSource);
+                                    sqlUpdate = Sql_Update_ind_inspec_report(answerParts[1], answerParts[2], answerParts[3], answerText);
+                                    if (!UpdateDB(sqlUpdate)) ReportUpdateError(relationId, answerParts[0], answerParts[1], answerText, eventLogSource);
                                     break;
 
                                 default:
@@ -335,7 +335,7 @@ namespace SelroRo
                 // Update the top level note for the inspection
                 if (notes.Length > 0)
                 {
-                    string note = notes.ToString().Replace("'", "''");
+                    string note = notes.ToString();
                     SaveNote(note, relationId, eventLogSource);
                 }
 

@@ -126,7 +126,7 @@ namespace SelroRo
 						{
 							string [] tags = dataItems[d].Id.Split (new Char[] {'$'});
 							string value = dataItems[d].Value.Replace ("\n", newLine);
-							string escapedValue = value.Replace ("'", "''");
+							string escapedValue = value; // the Sql_Update_* builders escape it
 							string update_sql = "";
 
 							switch (tags[0])
@@ -574,7 +574,7 @@ namespace SelroRo
 
 				string existing_note = myNoteDataSet2.Tables[0].Rows[0].ItemArray[0].ToString();
 				if (existing_note.Length > 0) {
-					inspector_note = inspector_note + newLine + newLine + existing_note.Replace ("'", "''");
+					inspector_note = inspector_note + newLine + newLine + existing_note;
 				} 
 			}
 			catch

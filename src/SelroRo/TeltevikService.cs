@@ -337,9 +337,12 @@ namespace SelroRo
                 HttpWebRequest request = CreateRequest(requestUrl, "GET");
 
                 HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse();
-                Stream responseStream = webResponse.GetResponseStream();
-
-                var result = ReadFully(responseStream);
+                byte[] result;
+                // Closing the stream frees the connection for the next file of the same host.
+                using (Stream responseStream = webResponse.GetResponseStream())
+                {
+                    result = ReadFully(responseStream);
+                }
 
                 e = null;
                 return result;
