@@ -4,7 +4,7 @@ INSERT INTO postal_codes (postal_codes_id, postal_codes_name) VALUES ('8000', 'A
 INSERT INTO site (site_seq_no, site_type_id, site_name, site_address, postal_codes_id) VALUES (7, 'VIRK', 'Smedens Værksted', 'Søndergade 1', '8000');
 INSERT INTO ind_industry (ind_seq_no, site_seq_no, main_type, central_company_no, company_no, telephone, email, payment_address) VALUES (70, 7, 'SMED', '12345678', '1012345678', '86123456', 'smed@example.dk', '1');
 INSERT INTO ind_inspec_types (inspec_type_id, inspec_type_name, total_insp) VALUES ('BT', 'Basistilsyn', '1');
-INSERT INTO ind_inspec_real (insp_seq_no, site_seq_no, inspec_type_id, act_date, participants, control_note, terminal_inspec_mode, checked_out_init) VALUES (42, 7, 'BT', '2024-03-05', 'Jens Hansen', 'Tidligere note', 'std', 'JH');
+INSERT INTO ind_inspec_real (insp_seq_no, site_seq_no, inspec_type_id, act_date, participants, control_note, terminal_inspec_mode, checked_out_init) VALUES (42, 7, 'BT', '2024-03-05', 'Jens Hansen', 'Ejerens note: tank''en er ny', 'std', 'JH');
 INSERT INTO ind_control_template (tmpl_id, tmpl_name) VALUES ('T1', 'Værksteder');
 INSERT INTO ind_control_template_items (tmpl_id, control_item_id, mt_comment_mandatory, mt_picture_mandatory, mt_audio_mandatory) VALUES ('T1', 'TANK01', '1', '0', '0');
 INSERT INTO ind_control_items (control_item_id, control_item_name, description, systype) VALUES ('TANK01', 'Tankens tilstand', 'Er tanken tæt og afmærket?', 'tank');
