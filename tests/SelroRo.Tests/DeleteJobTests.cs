@@ -15,7 +15,7 @@ namespace SelroRo.Tests
         static void QueueDelete(int id, int insp, string objectId)
         {
             TestDatabase.Execute("INSERT INTO ind_inspec_real (insp_seq_no, site_seq_no, checked_out_init) VALUES (" + insp + ", 7, 'JH')");
-            TestDatabase.Execute("INSERT INTO sfc_queueitem (commandsequenceid, queueserverid, commandaction, commandobjectid, commandstate) VALUES (" + id + ", 'MICRO', 'Delete', '" + objectId + "', 1)");
+            TestDatabase.Queue(id, "Delete", objectId);
         }
 
         [Fact]

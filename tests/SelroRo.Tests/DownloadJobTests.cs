@@ -20,16 +20,11 @@ namespace SelroRo.Tests
             TeltevikStandIn.Clear();
         }
 
-        static string Data(string file)
-        {
-            return File.ReadAllText(TestDatabase.RepositoryFile("tests/SelroRo.Tests/data/" + file));
-        }
-
         /// <summary>Builds and uploads the inspection as the upload job does, and gives its ext_id.</summary>
         static string Uploaded(string dataFile, string objectId)
         {
-            TestDatabase.Execute(Data(dataFile));
-            TestDatabase.Execute("INSERT INTO sfc_queueitem (commandsequenceid, queueserverid, commandaction, commandobjectid, commandstate) VALUES (1, 'MICRO', 'Send', '" + objectId + "', 1)");
+            TestDatabase.Execute(TestDatabase.Data(dataFile));
+            TestDatabase.Queue(1, "Send", objectId);
             ServiceHost.Work();
             return TestDatabase.Scalar("SELECT commandobjectid FROM sfc_queueitem").Split('|')[2];
         }
@@ -43,7 +38,7 @@ namespace SelroRo.Tests
         public void AggregateAnswers_AreSavedDeletedOnTheServerAndTheItemClosed()
         {
             string extId = Uploaded("aggregate.sql", "42|7");
-            TeltevikStandIn.SupplyAnswers(extId, Data("aggregate-answers.xml"));
+            TeltevikStandIn.SupplyAnswers(extId, TestDatabase.Data("aggregate-answers.xml"));
             TeltevikStandIn.SupplyFile("42-TANK01-1.jpg", Jpeg);
 
             ServiceHost.Work();
@@ -68,7 +63,7 @@ namespace SelroRo.Tests
         public void WaterAnswers_AreSavedIntoTheWaterTables()
         {
             string extId = Uploaded("water.sql", "43|8");
-            TeltevikStandIn.SupplyAnswers(extId, Data("water-answers.xml"));
+            TeltevikStandIn.SupplyAnswers(extId, TestDatabase.Data("water-answers.xml"));
             TeltevikStandIn.SupplyFile("43-foto-1.jpg", Jpeg);
 
             ServiceHost.Work();
@@ -98,7 +93,7 @@ namespace SelroRo.Tests
         public void FailedSave_IsLoggedAndTheItemStaysForTheNextPass()
         {
             string extId = Uploaded("aggregate.sql", "42|7");
-            TeltevikStandIn.SupplyAnswers(extId, Data("aggregate-answers.xml"));
+            TeltevikStandIn.SupplyAnswers(extId, TestDatabase.Data("aggregate-answers.xml"));
             TestDatabase.Execute("DELETE FROM site");
 
             ServiceHost.Work();
@@ -111,8 +106,8 @@ namespace SelroRo.Tests
         [Fact]
         public void AnswerForAnotherExtId_IsRefused()
         {
-            TestDatabase.Execute(Data("aggregate.sql"));
-            TestDatabase.Execute("INSERT INTO sfc_queueitem (commandsequenceid, queueserverid, commandaction, commandobjectid, commandstate) VALUES (1, 'MICRO', 'Retrieve', '42|7|x-1', 2)");
+            TestDatabase.Execute(TestDatabase.Data("aggregate.sql"));
+            TestDatabase.Queue(1, "Retrieve", "42|7|x-1", 2);
             int port = TestPorts.Free();
             TestDatabase.Execute("UPDATE app_settings SET app_value = '127.0.0.1:" + port + "' WHERE app_key = 'teltevikserver'");
             var listener = new HttpListener();

@@ -11,11 +11,6 @@ namespace SelroRo.Tests
             new Database(null).InsertSFC_QueueServerRecord();
         }
 
-        static void Queue(int id, string action, int state)
-        {
-            TestDatabase.Execute("INSERT INTO sfc_queueitem (commandsequenceid, queueserverid, commandaction, commandobjectid, commandstate) VALUES (" + id + ", 'MICRO', '" + action + "', '42|7', " + state + ")");
-        }
-
         [Fact]
         public void EmptyPass_WritesNoStatusRecord()
         {
@@ -29,9 +24,9 @@ namespace SelroRo.Tests
         [Fact]
         public void FinishedAndFailedItems_MoveToTheItemLog()
         {
-            Queue(1, "Retrieved", 3);
-            Queue(2, "Failed", 4);
-            Queue(3, "Retrieve", 2);
+            TestDatabase.Queue(1, "Retrieved", "42|7", 3);
+            TestDatabase.Queue(2, "Failed", "42|7", 4);
+            TestDatabase.Queue(3, "Retrieve", "42|7", 2);
 
             ServiceHost.Work();
 

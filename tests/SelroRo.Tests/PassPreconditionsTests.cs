@@ -95,7 +95,7 @@ namespace SelroRo.Tests
         {
             TestDatabase.Execute("UPDATE app_settings SET app_value = '" + Crypto.AesEncryptText("selroro-token") + "', encrypted = '1' WHERE app_key = 'token'");
             string extId = TeltevikStandIn.Upload();
-            TestDatabase.Execute("INSERT INTO sfc_queueitem (commandsequenceid, queueserverid, commandaction, commandobjectid, commandstate) VALUES (1, 'MICRO', 'Delete', '42|7|" + extId + "', 1)");
+            TestDatabase.Queue(1, "Delete", "42|7|" + extId);
 
             ServiceHost.Work();
 

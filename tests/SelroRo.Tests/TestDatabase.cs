@@ -33,12 +33,24 @@ namespace SelroRo.Tests
             return Path.Combine(dir.FullName, relativePath);
         }
 
+        /// <summary>A file of tests/SelroRo.Tests/data.</summary>
+        public static string Data(string file)
+        {
+            return File.ReadAllText(RepositoryFile("tests/SelroRo.Tests/data/" + file));
+        }
+
         /// <summary>Empties every table and puts back the rows of a first start (db/data.sql).</summary>
         public static void Reset()
         {
             foreach (DataRow table in Query("SELECT table_name FROM information_schema.tables WHERE table_schema = 'public'").Rows)
                 Execute("TRUNCATE TABLE " + table[0]);
             Execute(File.ReadAllText(RepositoryFile("db/data.sql")));
+        }
+
+        /// <summary>A queue item of the queue server MICRO, as the host application queues one.</summary>
+        public static void Queue(int id, string action, string objectId, int state = 1)
+        {
+            Execute("INSERT INTO sfc_queueitem (commandsequenceid, queueserverid, commandaction, commandobjectid, commandstate) VALUES (" + id + ", 'MICRO', '" + action + "', '" + objectId + "', " + state + ")");
         }
 
         public static void Execute(string sql)

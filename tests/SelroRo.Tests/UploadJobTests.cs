@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Xunit;
@@ -17,16 +16,6 @@ namespace SelroRo.Tests
             new Database(null).InsertSFC_QueueServerRecord();
             TestDatabase.Execute("UPDATE sfc_queueserver SET runintervalseconds = NULL");
             TeltevikStandIn.Clear();
-        }
-
-        static void Load(string dataFile)
-        {
-            TestDatabase.Execute(File.ReadAllText(TestDatabase.RepositoryFile("tests/SelroRo.Tests/data/" + dataFile)));
-        }
-
-        static void QueueSend(int id, string objectId)
-        {
-            TestDatabase.Execute("INSERT INTO sfc_queueitem (commandsequenceid, queueserverid, commandaction, commandobjectid, commandstate) VALUES (" + id + ", 'MICRO', 'Send', '" + objectId + "', 1)");
         }
 
         /// <summary>The uploaded form of the queue item, after checking that it was marked uploaded with its ext_id.</summary>
@@ -51,8 +40,8 @@ namespace SelroRo.Tests
         [Fact]
         public void StandardAggregateInspection_IsSentWithAGroupPerSystemTypeAndOnlyOnce()
         {
-            Load("aggregate.sql");
-            QueueSend(1, "42|7");
+            TestDatabase.Execute(TestDatabase.Data("aggregate.sql"));
+            TestDatabase.Queue(1, "Send", "42|7");
 
             ServiceHost.Work();
             ServiceHost.Work();
@@ -70,9 +59,9 @@ namespace SelroRo.Tests
         [Fact]
         public void ControlOnlyInspection_HoldsOnlyTheControlElements()
         {
-            Load("aggregate.sql");
+            TestDatabase.Execute(TestDatabase.Data("aggregate.sql"));
             TestDatabase.Execute("UPDATE ind_inspec_real SET terminal_inspec_mode = 'ctrl'");
-            QueueSend(1, "42|7");
+            TestDatabase.Queue(1, "Send", "42|7");
 
             ServiceHost.Work();
 
@@ -84,8 +73,8 @@ namespace SelroRo.Tests
         [Fact]
         public void WaterInspection_InsertsTheAutoRecordsAndSendsTheWaterSections()
         {
-            Load("water.sql");
-            QueueSend(1, "43|8");
+            TestDatabase.Execute(TestDatabase.Data("water.sql"));
+            TestDatabase.Queue(1, "Send", "43|8");
 
             ServiceHost.Work();
 
@@ -100,9 +89,9 @@ namespace SelroRo.Tests
         [Fact]
         public void WaterInspection_NumbersOxygenationAfterTheFiltersAndShowsAStoredNejAsNej()
         {
-            Load("water.sql");
+            TestDatabase.Execute(TestDatabase.Data("water.sql"));
             TestDatabase.Execute("INSERT INTO wcat_water_tower (tower_seq_no, site_seq_no, element_no, ventilation, overflow) VALUES (501, 8, 'VT1', '0', '1')");
-            QueueSend(1, "43|8");
+            TestDatabase.Queue(1, "Send", "43|8");
 
             ServiceHost.Work();
 
@@ -116,9 +105,9 @@ namespace SelroRo.Tests
         [Fact]
         public void InspectionThatCannotBeBuilt_IsLoggedAndMarkedFailed()
         {
-            Load("aggregate.sql");
+            TestDatabase.Execute(TestDatabase.Data("aggregate.sql"));
             TestDatabase.Execute("DELETE FROM site");
-            QueueSend(1, "42|7");
+            TestDatabase.Queue(1, "Send", "42|7");
 
             ServiceHost.Work();
 
@@ -130,9 +119,9 @@ namespace SelroRo.Tests
         [Fact]
         public void ErrorAnswerFromTheServer_IsLoggedWithItsMessageAndTheItemStaysQueued()
         {
-            Load("aggregate.sql");
+            TestDatabase.Execute(TestDatabase.Data("aggregate.sql"));
             TestDatabase.Execute("UPDATE app_settings SET app_value = 'wrong-token' WHERE app_key = 'token'");
-            QueueSend(1, "42|7");
+            TestDatabase.Queue(1, "Send", "42|7");
             var events = new ServiceEvents();
 
             ServiceHost.Work();
