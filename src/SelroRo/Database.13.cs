@@ -71,7 +71,7 @@ namespace SelroRo
                 if (optxt == "none")
                 {
                     QuestionList_Animal[7] = new V2.Comment();
-                    ((V2.Comment)QuestionList_Animal[7]).Create("note$Dyrehold - Tilladt produktion", "Notesblok", false, false, "");
+                    ((V2.Comment)QuestionList_Animal[7]).Create("note$Dyrehold - Registreret produktion", "Notesblok", false, false, "");
                 }
                 // "parm1" reads its label from column 11 and its value from column 12. Colons are
                 // stripped from the label text.

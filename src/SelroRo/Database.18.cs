@@ -136,7 +136,7 @@ namespace SelroRo
 			((Teltevik.entities.request.Text)dataItems[6]).Create("doNotUpdate", "Telefonnr. (formand)", true, false, value[7].ToString(), 15);
             ((Teltevik.entities.request.Text)dataItems[7]).Create("doNotUpdate", "Jupiter ID", true, false, value[8].ToString(), 8);
             ((Teltevik.entities.request.Number)dataItems[8]).Create("doNotUpdate", "Indvindingstilladelse", true, false, "10000000", "0", value[9].ToString(), 0, "m³/år");
-            ((Teltevik.entities.request.Date)dataItems[9]).Create("doNotUpdate", "Udløbsdato (indvindingstilladelse)", true, false, dateAsXMLstring: value[10].ToString());
+            ((Teltevik.entities.request.Date)dataItems[9]).Create("doNotUpdate", "Udløbsdato (indvindingstilladelse)", false, true, dateAsXMLstring: value[10].ToString());
             ((Teltevik.entities.request.Number)dataItems[10]).Create("doNotUpdate", "Indvinding seneste år (" + value[11].ToString() + ")", true, false, "10000000", "0", value[12].ToString(), 0, "m³");
             ((Teltevik.entities.request.Number)dataItems[11]).Create("doNotUpdate", "Antal forbrugere (" + value[13].ToString() + ")", true, false, "10000000", "0", value[14].ToString(), 0, "");
             ((Teltevik.entities.request.Text)dataItems[12]).Create(

@@ -482,6 +482,9 @@ namespace SelroRo
                     {
                         case TerminalInspecMode.Standard:
                             UpdateDB(Sql_Insert_ind_evaluation(relationId.insp_seq_no, sysType));
+                            // The evaluation rows were read before they were inserted.
+                            myCommand.CommandText = Sql_Evaluation1(relationId.insp_seq_no);
+                            myDataAdapter.Fill(ds, "Evaluation1");
                             elementList = CreateInspectionElementList_Standard(ref ds, checkpointSystemTypeList, sysType, conf.geolocationEnabled, conf.locEditEnabled);
                             break;
                         case TerminalInspecMode.ControlOnly:

@@ -57,6 +57,21 @@ namespace SelroRo.Tests
         }
 
         [Fact]
+        public void AgricultureInspection_InsertsTheStorageAutoRecordsAndSendsItsEvaluationAtOnce()
+        {
+            TestDatabase.Execute(TestDatabase.Data("agriculture.sql"));
+            TestDatabase.Queue(1, "Send", "44|9");
+
+            ServiceHost.Work();
+
+            Assert.Equal("1000001", TestDatabase.Scalar("SELECT general_seq_no FROM agr_storage_tank_general WHERE storage_seq_no = 600"));
+            Assert.Equal("1000001", TestDatabase.Scalar("SELECT lay_out_seq_no FROM agr_storage_site_lay_out WHERE storage_seq_no = 601"));
+            XElement form = UploadedForm(1, "44|9");
+            Assert.Contains(Element(form, "Generelt - Samlet vurdering").Descendants(Form + "Id"), id => id.Value == "ind_evaluation$comments$9$L01$agr");
+            Assert.Contains(Element(form, "Dyrehold - Registreret produktion").Descendants(Form + "Id"), id => id.Value == "note$Dyrehold - Registreret produktion");
+        }
+
+        [Fact]
         public void ControlOnlyInspection_HoldsOnlyTheControlElements()
         {
             TestDatabase.Execute(TestDatabase.Data("aggregate.sql"));
@@ -87,7 +102,7 @@ namespace SelroRo.Tests
         }
 
         [Fact]
-        public void WaterInspection_NumbersOxygenationAfterTheFiltersAndShowsAStoredNejAsNej()
+        public void WaterInspection_NumbersOxygenationAfterTheFiltersAndShowsStoredValuesAsTheyAre()
         {
             TestDatabase.Execute(TestDatabase.Data("water.sql"));
             TestDatabase.Execute("INSERT INTO wcat_water_tower (tower_seq_no, site_seq_no, element_no, ventilation, overflow) VALUES (501, 8, 'VT1', '0', '1')");
@@ -98,6 +113,8 @@ namespace SelroRo.Tests
             XElement form = UploadedForm(1, "43|8");
             Assert.Equal("1", (string)Element(form, "Filter nr. auto").Element(Form + "DisplayOrder"));
             Assert.Equal("2", (string)Element(form, "Iltning/Reaktion nr. auto").Element(Form + "DisplayOrder"));
+            XElement expiry = form.Descendants(Form + "DataItem").First(d => (string)d.Element(Form + "Label") == "Udløbsdato (indvindingstilladelse)");
+            Assert.Equal("true|false", (string)expiry.Element(Form + "ReadOnly") + "|" + (string)expiry.Element(Form + "Mandatory"));
             XElement ventilation = form.Descendants(Form + "Element").First(e => ((string)e.Element(Form + "Id")).StartsWith("wcat_inspec_report$attr_condition$") && ((string)e.Element(Form + "Id")).Contains("$wcat_water_tower$ventilation$"));
             Assert.Equal("Default: Nej", (string)ventilation.Element(Form + "Description"));
         }
