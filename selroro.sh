@@ -11,6 +11,11 @@ root=$PWD
 mode=${1:-start}
 case "$mode" in start|test) ;; *) echo "usage: $0 start|test" >&2; exit 2 ;; esac
 
+if ! ls /usr/lib/postgresql/*/bin/postgres >/dev/null 2>&1; then
+    apt-get update
+    DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql
+fi
+
 PG_PORT=15432 SQL_PORT=14330 TELTEVIK_PORT=18080
 TELTEVIK_TOKEN=selroro-token TELTEVIK_PROTOCOL=1
 run=${TMPDIR:-/tmp}/selroro-$mode

@@ -468,7 +468,6 @@ static class Translator
     {
         string type = Join(arguments[0]).Replace(" ", "");
         string value = Join(Rewrite(arguments[1]));
-        string baseType = type.Split('(')[0].ToLowerInvariant();
         if (arguments.Count > 2)
         {
             string pattern = arguments[2][0].Text switch
