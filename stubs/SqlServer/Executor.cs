@@ -34,6 +34,7 @@ sealed class Executor : IDisposable
 
     public void Dispose() => connection.Dispose();
 
+    /// <summary>Rolls back an open transaction (reset-connection, ROLLBACK, TM_ROLLBACK_XACT).</summary>
     public void ResetSession()
     {
         if (transactionCount > 0)
@@ -61,9 +62,7 @@ sealed class Executor : IDisposable
                 output.EnvChange(9, Array.Empty<byte>(), descriptor);
                 break;
             case 8:
-                if (transactionCount > 0)
-                    Run("ROLLBACK");
-                transactionCount = 0;
+                ResetSession();
                 output.EnvChange(10, Array.Empty<byte>(), descriptor);
                 break;
             default:
@@ -158,10 +157,9 @@ sealed class Executor : IDisposable
                     if (transactionCount > 0 && --transactionCount == 0)
                         Run("COMMIT");
                 }
-                else if (transactionCount > 0)
+                else
                 {
-                    transactionCount = 0;
-                    Run("ROLLBACK");
+                    ResetSession();
                 }
                 break;
         }

@@ -7,9 +7,7 @@ namespace SelroRo.Tests
     {
         public DeleteJobTests()
         {
-            TestDatabase.Reset();
-            new Database(null).InsertSFC_QueueServerRecord();
-            TestDatabase.Execute("UPDATE sfc_queueserver SET runintervalseconds = NULL");
+            TestDatabase.ResetForJobs();
         }
 
         static void QueueDelete(int id, int insp, string objectId)

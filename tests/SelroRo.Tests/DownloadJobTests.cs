@@ -14,9 +14,7 @@ namespace SelroRo.Tests
 
         public DownloadJobTests()
         {
-            TestDatabase.Reset();
-            new Database(null).InsertSFC_QueueServerRecord();
-            TestDatabase.Execute("UPDATE sfc_queueserver SET runintervalseconds = NULL");
+            TestDatabase.ResetForJobs();
             TeltevikStandIn.Clear();
         }
 

@@ -33,6 +33,17 @@ namespace SelroRo.Tests
             return Path.Combine(dir.FullName, relativePath);
         }
 
+        /// <summary>
+        /// Reset, then the queue server row the first tick inserts, with no interval, so that a
+        /// pass of a job test adopts none and starts no timer.
+        /// </summary>
+        public static void ResetForJobs()
+        {
+            Reset();
+            new Database(null).InsertSFC_QueueServerRecord();
+            Execute("UPDATE sfc_queueserver SET runintervalseconds = NULL");
+        }
+
         /// <summary>A file of tests/SelroRo.Tests/data.</summary>
         public static string Data(string file)
         {

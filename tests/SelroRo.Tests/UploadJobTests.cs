@@ -12,9 +12,7 @@ namespace SelroRo.Tests
 
         public UploadJobTests()
         {
-            TestDatabase.Reset();
-            new Database(null).InsertSFC_QueueServerRecord();
-            TestDatabase.Execute("UPDATE sfc_queueserver SET runintervalseconds = NULL");
+            TestDatabase.ResetForJobs();
             TeltevikStandIn.Clear();
         }
 
