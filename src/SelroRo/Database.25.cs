@@ -482,7 +482,8 @@ namespace SelroRo
                     {
                         case TerminalInspecMode.Standard:
                             UpdateDB(Sql_Insert_ind_evaluation(relationId.insp_seq_no, sysType));
-                            // The evaluation rows were read before they were inserted.
+                            // The evaluation rows were read before they were inserted; they are read again in their place.
+                            ds.Tables["Evaluation1"].Clear();
                             myCommand.CommandText = Sql_Evaluation1(relationId.insp_seq_no);
                             myDataAdapter.Fill(ds, "Evaluation1");
                             elementList = CreateInspectionElementList_Standard(ref ds, checkpointSystemTypeList, sysType, conf.geolocationEnabled, conf.locEditEnabled);

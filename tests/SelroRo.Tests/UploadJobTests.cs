@@ -55,7 +55,7 @@ namespace SelroRo.Tests
         }
 
         [Fact]
-        public void AgricultureInspection_InsertsTheStorageAutoRecordsAndSendsItsEvaluationAtOnce()
+        public void AgricultureInspection_InsertsTheStorageAutoRecordsAndSendsEachEvaluationQuestionOnce()
         {
             TestDatabase.Execute(TestDatabase.Data("agriculture.sql"));
             TestDatabase.Queue(1, "Send", "44|9");
@@ -65,8 +65,14 @@ namespace SelroRo.Tests
             Assert.Equal("1000001", TestDatabase.Scalar("SELECT general_seq_no FROM agr_storage_tank_general WHERE storage_seq_no = 600"));
             Assert.Equal("1000001", TestDatabase.Scalar("SELECT lay_out_seq_no FROM agr_storage_site_lay_out WHERE storage_seq_no = 601"));
             XElement form = UploadedForm(1, "44|9");
-            Assert.Contains(Element(form, "Generelt - Samlet vurdering").Descendants(Form + "Id"), id => id.Value == "ind_evaluation$comments$9$L01$agr");
+            Assert.Single(Element(form, "Generelt - Samlet vurdering").Descendants(Form + "Id"), id => id.Value == "ind_evaluation$comments$9$L01$agr");
             Assert.Contains(Element(form, "Dyrehold - Registreret produktion").Descendants(Form + "Id"), id => id.Value == "note$Dyrehold - Registreret produktion");
+
+            // Sent again, the site's evaluation rows already exist.
+            TestDatabase.Queue(2, "Send", "44|9");
+            ServiceHost.Work();
+
+            Assert.Single(Element(UploadedForm(2, "44|9"), "Generelt - Samlet vurdering").Descendants(Form + "Id"), id => id.Value.StartsWith("ind_evaluation$"));
         }
 
         [Fact]
