@@ -595,11 +595,8 @@ namespace SelroRo
                 ((Number)Tank1_DataItemList[6]).Create("tank\u0024prod_year\u0024" + Tank1_items[0].ToString(), "Produktionsår", false, false, "3000", "1800", Tank1_items[8].ToString(), 0, "");
                 ((Text)Tank1_DataItemList[7]).Create("tank\u0024comments\u0024" + Tank1_items[0].ToString(), "Bemærkning", false, false, Tank1_items[9].ToString(), 400);
                 ((Comment)Tank1_DataItemList[8]).Create("note\u0024Olie- og kemikalietanke - Tankoplysninger", "Notesblok", false, false, "");
-                // This element id still starts with "t01r" even though the group id is "t02". Both
-                // row groups therefore use the same prefix, and their names differ only by row
-                // number and record key.
                 Tank1RowElementList[rowno] = new DataElement();
-                ((DataElement)Tank1RowElementList[rowno]).Create("t01r" + GetRowNo(rowno) + " " + Tank1_items[0].ToString(), "Indhold: " + Tank1_items[2].ToString(), "", Tank1_DataItemList, rowno + 1);
+                ((DataElement)Tank1RowElementList[rowno]).Create("t02r" + GetRowNo(rowno) + " " + Tank1_items[0].ToString(), "Indhold: " + Tank1_items[2].ToString(), "", Tank1_DataItemList, rowno + 1);
             }
             // Positioned after the BBR group when that group exists, otherwise first.
             if (Tank1RowCount > 0)

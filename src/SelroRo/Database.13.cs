@@ -192,7 +192,7 @@ namespace SelroRo
 
                 // Question_Sets
                 elements[x] = new V2.DataElement();
-                ((V2.DataElement)elements[x]).Create("t01r" + GetRowNo(x) + " " + inspection_header[0].ToString(), "Dyreart: " + inspection_header[1].ToString(), "", QuestionList_Animal, x + 1);
+                ((V2.DataElement)elements[x]).Create("t02r" + GetRowNo(x) + " " + inspection_header[0].ToString(), "Dyreart: " + inspection_header[1].ToString(), "", QuestionList_Animal, x + 1);
             }
 
             // The permitted-production group t02 follows the same rule. Its position depends on

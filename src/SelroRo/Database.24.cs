@@ -518,7 +518,7 @@ namespace SelroRo
 				string alt_str = alt.ToString().Replace(",", ".");
 				string head_str = head.ToString("F6").Replace(",", ".");
 				string acc_str = acc.ToString("F6").Replace(",", ".");
-				string time_str = dateTime.ToString("yyyy-MM-dd HH:mm:ss");
+				string time_str = dateTime.ToString("s");
 				string gpsLon = lon.ToString ("F6").Replace (",", ".");
 				string gpsLat = lat.ToString ("F6").Replace (",", ".");
 

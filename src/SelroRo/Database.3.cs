@@ -33,11 +33,11 @@ namespace SelroRo
                 "select xb.building_no_1 + '$' + xb.building_no_2, b.tanktype1 tanktype, s10.name, b.tankvol1 tankvol, s11.name, b.tankyear1 tankyear " +
                 "from ind_x_site_build xb join ind_building b on b.building_no_1 = xb.building_no_1 and b.building_no_2 = xb.building_no_2 left outer join std00010 s10 on s10.code = b.tanktype1 left outer join std00011 s11 on s11.code = b.tankvol1 " +
                 "where b.tanktype1 is not null and xb.site_seq_no = (select site_seq_no from ind_inspec_real where insp_seq_no = " + SqlLiteral(insp_seq_no) + ") " +
-                "UNION " +
+                "UNION ALL " +
                 "select xb.building_no_1 + '$' + xb.building_no_2, b.tanktype2 tanktype, s10.name, b.tankvol2 tankvol, s11.name, b.tankyear2 tankyear " +
                 "from ind_x_site_build xb join ind_building b on b.building_no_1 = xb.building_no_1 and b.building_no_2 = xb.building_no_2 left outer join std00010 s10 on s10.code = b.tanktype2 left outer join std00011 s11 on s11.code = b.tankvol2 " +
                 "where b.tanktype2 is not null and xb.site_seq_no = (select site_seq_no from ind_inspec_real where insp_seq_no = " + SqlLiteral(insp_seq_no) + ") " +
-                "UNION " +
+                "UNION ALL " +
                 "select xb.building_no_1 + '$' + xb.building_no_2, b.tanktype3 tanktype, s10.name, b.tankvol3 tankvol, s11.name, b.tankyear3 tankyear " +
                 "from ind_x_site_build xb join ind_building b on b.building_no_1 = xb.building_no_1 and b.building_no_2 = xb.building_no_2 left outer join std00010 s10 on s10.code = b.tanktype3 left outer join std00011 s11 on s11.code = b.tankvol3 " +
                 "where b.tanktype3 is not null and xb.site_seq_no = (select site_seq_no from ind_inspec_real where insp_seq_no = " + SqlLiteral(insp_seq_no) + ") order by tankyear";
@@ -397,7 +397,7 @@ namespace SelroRo
             string str_control_comments = "'" + EscapeSqlLiteral(a_control_comments) + "'";
             // The timestamp is the local time of the service host, in a culture-independent text
             // format, and is sent as a literal. The changed_by value is a fixed service tag.
-            string str_changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string str_changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string str_changed_by = "'MT_srv'";
 
             return "UPDATE ind_inspec_report " +
@@ -415,7 +415,7 @@ namespace SelroRo
             string str_insp_seq_no = SqlLiteral(a_insp_seq_no);
             string str_control_item_id = "'" + EscapeSqlLiteral(a_control_item_id) + "'";
             string str_status_code = "'" + EscapeSqlLiteral(a_status_code) + "'";
-            string str_changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string str_changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string str_changed_by = "'MT_srv'";
 
             return "UPDATE ind_inspec_report " +
@@ -434,7 +434,7 @@ namespace SelroRo
             string str_site_seq_no = SqlLiteral(a_site_seq_no);
             string str_column = SqlIdentifier(columnName);
             string str_value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string str_changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string str_changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string str_changed_by = "'MT_srv'";
 
             // a_value must not be null, since Length would throw. The empty string is the signal
@@ -463,7 +463,7 @@ namespace SelroRo
             string str_ind_seq_no = SqlLiteral(a_ind_seq_no);
             string str_column = SqlIdentifier(columnName);
             string str_value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string str_changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string str_changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string str_changed_by = "'MT_srv'";
 
             // For appr_type, the value "MULLE" is mapped to the empty string, so the length test
@@ -494,7 +494,7 @@ namespace SelroRo
             string str_ind_seq_no = SqlLiteral(a_ind_seq_no);
             string str_column = SqlIdentifier(columnName);
             string str_value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string str_changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string str_changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string str_changed_by = "'MT_srv'";
 
             // The rule is the same as for site and ind_industry. An empty string clears the

@@ -19,7 +19,7 @@ namespace SelroRo
             string ind_seq_no = NumericSqlLiteral(a_ind_seq_no);
             string assesment_date = "'" + EscapeSqlLiteral(a_assesment_date) + "'";
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -46,7 +46,7 @@ namespace SelroRo
         {
             string ind_seq_no = NumericSqlLiteral(a_ind_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -72,7 +72,7 @@ namespace SelroRo
             string land_reg_code = "'" + EscapeSqlLiteral(a_land_reg_code) + "'";
             string land_reg_no = "'" + EscapeSqlLiteral(a_land_reg_no) + "'";
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -99,7 +99,7 @@ namespace SelroRo
         {
             string rep_seq_no = NumericSqlLiteral(a_rep_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (rep_seq_no.Length == 0)
                 return "";
@@ -126,7 +126,7 @@ namespace SelroRo
         {
             string source_seq_no = NumericSqlLiteral(a_source_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -151,7 +151,7 @@ namespace SelroRo
         {
             string process_seq_no = NumericSqlLiteral(a_process_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -178,7 +178,7 @@ namespace SelroRo
             string heating = "'" + EscapeSqlLiteral(a_heating) + "'";
             string year = NumericSqlLiteral(a_year);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -210,7 +210,7 @@ namespace SelroRo
             string premission_id = "'" + EscapeSqlLiteral(a_premission_id) + "'";
             string id = "'" + EscapeSqlLiteral(a_id) + "'";
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -243,7 +243,7 @@ namespace SelroRo
             string chem_subst_code = "'" + EscapeSqlLiteral(a_chem_subst_code) + "'";
             string premission_id = "'" + EscapeSqlLiteral(a_premission_id) + "'";
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -272,7 +272,7 @@ namespace SelroRo
         {
             string sep_seq_no = NumericSqlLiteral(a_sep_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -297,7 +297,7 @@ namespace SelroRo
         {
             string sand_trap_seq_no = NumericSqlLiteral(a_sand_trap_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -322,7 +322,7 @@ namespace SelroRo
         {
             string storage_seq_no = NumericSqlLiteral(a_storage_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -347,7 +347,7 @@ namespace SelroRo
         {
             string exemp_seq_no = NumericSqlLiteral(a_exemp_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -374,7 +374,7 @@ namespace SelroRo
             string noise_type = "'" + EscapeSqlLiteral(a_noise_type) + "'";
             string noise_id = "'" + EscapeSqlLiteral(a_noise_id) + "'";
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -403,7 +403,7 @@ namespace SelroRo
         {
             string tank_seq_no = NumericSqlLiteral(a_tank_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -428,7 +428,7 @@ namespace SelroRo
         {
             string raw_seq_no = NumericSqlLiteral(a_raw_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -455,7 +455,7 @@ namespace SelroRo
             string waste_code = "'" + EscapeSqlLiteral(a_waste_code) + "'";
             string year = NumericSqlLiteral(a_year);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -484,7 +484,7 @@ namespace SelroRo
         {
             string transp_quant_seq_no = NumericSqlLiteral(a_transp_quant_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -509,7 +509,7 @@ namespace SelroRo
         {
             string datasheet_seq_no = NumericSqlLiteral(a_datasheet_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -534,7 +534,7 @@ namespace SelroRo
         {
             string enforce_seq_no = NumericSqlLiteral(a_enforce_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -563,7 +563,7 @@ namespace SelroRo
             string site_seq_no = NumericSqlLiteral(a_site_seq_no);
             string period_from = NumericSqlLiteral(a_period_from);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -596,7 +596,7 @@ namespace SelroRo
         {
             string storage_seq_no = NumericSqlLiteral(a_storage_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -621,7 +621,7 @@ namespace SelroRo
         {
             string lay_out_seq_no = NumericSqlLiteral(a_lay_out_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -646,7 +646,7 @@ namespace SelroRo
         {
             string dist_req_seq_no = NumericSqlLiteral(a_dist_req_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -671,7 +671,7 @@ namespace SelroRo
         {
             string cover_seq_no = NumericSqlLiteral(a_cover_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -696,7 +696,7 @@ namespace SelroRo
         {
             string risk_seq_no = NumericSqlLiteral(a_risk_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -721,7 +721,7 @@ namespace SelroRo
         {
             string general_seq_no = NumericSqlLiteral(a_general_seq_no);
             string value = "'" + EscapeSqlLiteral(a_value) + "'";
-            string datetimenow = "'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string datetimenow = "'" + DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
             if (a_value.Length > 0)
             {

@@ -23,7 +23,7 @@ namespace SelroRo
             string value = "'" + a_value.Replace("'", "''") + "'";
             // The change time is the local clock of the service host, formatted so SQL Server
             // parses it as a datetime literal.
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -53,7 +53,7 @@ namespace SelroRo
             columnName = SqlColumn(columnName);
             string alarm_seq_no = SqlLiteral(a_alarm_seq_no);
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -81,7 +81,7 @@ namespace SelroRo
             columnName = SqlColumn(columnName);
             string storage_control_seq_no = SqlLiteral(a_storage_control_seq_no);
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -109,7 +109,7 @@ namespace SelroRo
             columnName = SqlColumn(columnName);
             string log_seq_no = SqlLiteral(a_log_seq_no);
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -137,7 +137,7 @@ namespace SelroRo
             columnName = SqlColumn(columnName);
             string pump_seq_no = SqlLiteral(a_pump_seq_no);
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -165,7 +165,7 @@ namespace SelroRo
             columnName = SqlColumn(columnName);
             string drainage_seq_no = SqlLiteral(a_drainage_seq_no);
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -200,7 +200,7 @@ namespace SelroRo
             string partner = SqlLiteral(a_partner);
             string from_date = "'" + a_from_date.Replace("'", "''") + "'";
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -240,7 +240,7 @@ namespace SelroRo
             string spread_type = "'" + a_spread_type.Replace("'", "''") + "'";
             string spread_year = SqlLiteral(a_spread_year);
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -273,7 +273,7 @@ namespace SelroRo
             string ind_seq_no = SqlLiteral(a_ind_seq_no);
             string act_emis_type = "'" + a_act_emis_type.Replace("'", "''") + "'";
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             // recip_type is split: the first character goes to recip_type and the rest to
@@ -334,7 +334,7 @@ namespace SelroRo
             columnName = SqlColumn(columnName);
             string wash_seq_no = SqlLiteral(a_wash_seq_no);
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -367,7 +367,7 @@ namespace SelroRo
             string label_code = "'" + a_label_code.Replace("'", "''") + "'";
             string sys_type = "'" + a_sys_type.Replace("'", "''") + "'";
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -400,7 +400,7 @@ namespace SelroRo
             columnName = SqlColumn(columnName);
             string insp_seq_no = SqlLiteral(a_insp_seq_no);
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -438,7 +438,7 @@ namespace SelroRo
             string insp_seq_no = SqlLiteral(a_insp_seq_no);
             string control_item_id = "'" + a_control_item_id.Replace("'", "''") + "'";
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)
@@ -493,18 +493,17 @@ namespace SelroRo
                 // row in increment.
                 myCommand.CommandText = "SELECT last_used FROM increment WHERE table_name = 'SOURCE'";
                 string source = myCommand.ExecuteScalar().ToString();
-
-                // Reads last_used + 1 and writes it back in a separate UPDATE, so the value
-                // returned is the one just reserved. Both statements run in the same transaction
-                // so a failure between them rolls the counter back.
-                myCommand.CommandText = "SELECT last_used + 1 FROM increment WHERE table_name = '" + tableName.Replace("'", "''") + "'";
-                string target = myCommand.ExecuteScalar().ToString();
                 #endregion
 
                 #region SEQ NO UPDATE
 
-                myCommand.CommandText = "UPDATE increment SET last_used = " + target + " WHERE table_name = '" + tableName.Replace("'", "''") + "'";
+                // The counter is raised first and then read back, so the row stays locked until
+                // Commit and two callers never reserve the same value. Both statements run in the
+                // same transaction so a failure between them rolls the counter back.
+                myCommand.CommandText = "UPDATE increment SET last_used = last_used + 1 WHERE table_name = '" + tableName.Replace("'", "''") + "'";
                 myCommand.ExecuteNonQuery();
+                myCommand.CommandText = "SELECT last_used FROM increment WHERE table_name = '" + tableName.Replace("'", "''") + "'";
+                string target = myCommand.ExecuteScalar().ToString();
 
                 #endregion
 
@@ -512,12 +511,9 @@ namespace SelroRo
                 transaction.Commit();
                 #endregion
 
-                // The new number is the SOURCE counter's last_used followed by the table's next
-                // value, joined as text, not added. For example SOURCE 12 and target 345 give
-                // "12345". The insert scripts below instead compute SOURCE * 1000000 + counter, so
-                // 12 and 345 give 12000345; the two forms only agree when the counter has exactly
-                // six digits.
-                return source + target;
+                // The new number is SOURCE * 1000000 + counter, as in the insert scripts below, so
+                // SOURCE 12 and target 345 give 12000345.
+                return (decimal.Parse(source) * 1000000 + decimal.Parse(target)).ToString();
             }
             catch
             {
@@ -582,7 +578,7 @@ namespace SelroRo
             // merge_field_word is '1' only for files whose type is exactly "jpg" (case-sensitive);
             // every other type gets '0'.
             string merge_field_word = "'0'";
-            string circular_ok = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string circular_ok = "'" + System.DateTime.Now.ToString("s") + "'";
             string circular_ok_by = "'MT_srv'";
 
             // Each empty GPS field is stored as NULL instead of an empty string.
@@ -641,7 +637,7 @@ namespace SelroRo
         private string Sql_UpdateIndInspecRealCheckedIn(RelationId relationId)
         {
             string insp_seq_no = SqlLiteral(relationId.insp_seq_no);
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             // Checking in moves the checked-out initials into act_init and clears
@@ -792,7 +788,7 @@ namespace SelroRo
             // yields a NULL site_seq_no in the insert.
             string site_seq_no = "(SELECT site_seq_no FROM ind_inspec_real WHERE insp_seq_no = " + SqlLiteral(insp_seq_no) + ")";
             string sys_type = "'" + siteSysType.Replace("'", "''") + "'";
-            string created = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string created = "'" + System.DateTime.Now.ToString("s") + "'";
             string created_by = "'MT_srv'";
 
             // Copies every evaluation label of the given system type into ind_evaluation for the
@@ -844,7 +840,7 @@ namespace SelroRo
             columnName = SqlColumn(columnName);
             string preparedness_seq_no = SqlLiteral(a_preparedness_seq_no);
             string value = "'" + a_value.Replace("'", "''") + "'";
-            string changed = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string changed = "'" + System.DateTime.Now.ToString("s") + "'";
             string changed_by = "'MT_srv'";
 
             if (a_value.Length > 0)

@@ -51,7 +51,7 @@ namespace SelroRo
             // The timestamp comes from local server time, formatted with fixed digits so that SQL
             // Server reads it as a date whatever the culture. All statements built in the same
             // second share this value.
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             // A null a_value throws here. An empty string is not stored as ''; it takes the second
             // branch and clears the column to NULL.
@@ -89,7 +89,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_tf_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             // The same empty-means-NULL rule and the same change-only guard apply here as in every
             // Sql_Update_ builder below. Only the table and the key column differ.
@@ -122,7 +122,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_filter_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -153,7 +153,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_oxy_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -184,7 +184,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_spec_treat_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -216,7 +216,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_flush_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -247,7 +247,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_pump_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -278,7 +278,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_other_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -309,7 +309,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_gauge_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -341,7 +341,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_reservoir_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -372,7 +372,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_hydro_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -404,7 +404,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_pump_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -435,7 +435,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_tower_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -466,7 +466,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_booster_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -497,7 +497,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_system_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -528,7 +528,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_pipeline_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -560,7 +560,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_bor_info_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             if (a_value.Length > 0)
             {
@@ -606,7 +606,7 @@ namespace SelroRo
             columnName = QuoteSqlIdentifier(columnName);
             string p2 = "'" + EscapeSqlLiteral(a_report_seq_no) + "'";
             string p3 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p4 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p4 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p5 = "'MT_srv'";
             // Because the match is by report_seq_no, this overload can only reach a row that has
             // already been inserted.
@@ -641,7 +641,7 @@ namespace SelroRo
             string p5 = "'" + EscapeSqlLiteral(a_column_name) + "'";
             string p6 = "'" + EscapeSqlLiteral(a_attr_name) + "'";
             string p7 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p8 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p8 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p9 = "'MT_srv'";
 
             // This overload finds the row by the five key columns, not by report_seq_no. Every row
@@ -677,7 +677,7 @@ namespace SelroRo
             string p5 = "'" + EscapeSqlLiteral(a_column_name) + "'";
             string p6 = "'" + EscapeSqlLiteral(a_attr_name) + "'";
             string p7 = "'" + EscapeSqlLiteral(a_value) + "'";
-            string p8 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p8 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p9 = "'MT_srv'";
 
             // Only the exact string "new" takes the append branch; any other type, including a
@@ -688,12 +688,12 @@ namespace SelroRo
                 // The append runs only when the column does not already end with the value, so a
                 // repeated call adds nothing. Example: "pump ok" plus " leak" gives "pump ok
                 // leak", and a second call with " leak" finds the LIKE '%' + ' leak' suffix and
-                // skips the row.
+                // skips the row. Wildcards in the value are escaped, so they match only themselves.
                 return "UPDATE wcat_inspec_report " +
                     "SET wcat_inspec_report." + columnName + " = COALESCE(wcat_inspec_report." + columnName + ", '') + " + p7 + ", wcat_inspec_report.changed = " + p8 + ", wcat_inspec_report.changed_by = " + p9 + " " +
                     "WHERE wcat_inspec_report.insp_seq_no = " + p2 + " " +
                     "   AND wcat_inspec_report.ext_seq_no = " + p3 + " AND wcat_inspec_report.table_name = " + p4 + " AND wcat_inspec_report.column_name = " + p5 + " AND wcat_inspec_report.attr_name = " + p6 + " " +
-                    "   AND COALESCE(wcat_inspec_report." + columnName + ", '') NOT LIKE '%" + EscapeSqlLiteral(a_value) + "'";
+                    "   AND COALESCE(wcat_inspec_report." + columnName + ", '') NOT LIKE '%" + EscapeSqlLiteral(a_value.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_").Replace("[", "\\[")) + "' ESCAPE '\\'";
             }
             else
             {
@@ -723,7 +723,7 @@ namespace SelroRo
             string p6 = "'" + EscapeSqlLiteral(a_column_name) + "'";
             string p7 = "'" + EscapeSqlLiteral(a_attr_name) + "'";
             string p8 = "'" + EscapeSqlLiteral(a_attr_condition) + "'";
-            string p9 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p9 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p10 = "'MT_srv'";
             // Only the created columns are set on insert. changed and changed_by stay empty until
             // one of the Sql_Update_wcat_inspec_report overloads alters the row.
@@ -759,7 +759,7 @@ namespace SelroRo
             string p13 = "NULL";
             // merge_field_word is always written as '0' from this path.
             string p14 = "'0'";
-            string p15 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p15 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p16 = "'MT_srv'";
             if (a_geo_x_coor.Length > 0)
             {
@@ -837,7 +837,7 @@ namespace SelroRo
             string p11 = "NULL";
             string p12 = "NULL";
             string p13 = "NULL";
-            string p14 = "'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            string p14 = "'" + System.DateTime.Now.ToString("s") + "'";
             string p15 = "'MT_srv'";
             if (a_geo_x_coor.Length > 0)
             {

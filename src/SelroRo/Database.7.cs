@@ -28,7 +28,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_treatment_facility';
         INSERT INTO wcat_treatment_facility (tf_seq_no, site_seq_no, locked, enclosed, alarm_security, ventilation, fire_fighting_water_collect, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_treatment_facility')), @site_seq_no, @none, @none, @none, @none, @none, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_treatment_facility')), @site_seq_no, @none, @none, @none, @none, @none, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -40,7 +40,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_filter';
         INSERT INTO wcat_filter (filter_seq_no, tf_seq_no, element_no, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_filter')), @tf_seq_no, @element_no, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_filter')), @tf_seq_no, @element_no, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -49,7 +49,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_oxygenation';
         INSERT INTO wcat_oxygenation (oxy_seq_no, tf_seq_no, element_no, reaction_basin, air_ventilation, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_oxygenation')), @tf_seq_no, @element_no, @none, @none, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_oxygenation')), @tf_seq_no, @element_no, @none, @none, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -58,7 +58,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_special_water_treatment';
         INSERT INTO wcat_special_water_treatment (spec_treat_seq_no, tf_seq_no, element_no, status, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_special_water_treatment')), @tf_seq_no, @element_no, @none, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_special_water_treatment')), @tf_seq_no, @element_no, @none, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -67,7 +67,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_flush_water';
         INSERT INTO wcat_flush_water (flush_seq_no, tf_seq_no, settling_basin, settling_basin_enclosed, settling_basin_locked, flush_water_reuse, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_flush_water')), @tf_seq_no, @none, @none, @none, @none, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_flush_water')), @tf_seq_no, @none, @none, @none, @none, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -76,7 +76,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_flush_pump';
         INSERT INTO wcat_flush_pump (pump_seq_no, tf_seq_no, element_no, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_flush_pump')), @tf_seq_no, @element_no, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_flush_pump')), @tf_seq_no, @element_no, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -85,7 +85,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_water_gauge';
         INSERT INTO wcat_water_gauge (gauge_seq_no, tf_seq_no, element_no, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_water_gauge')), @tf_seq_no, @element_no, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_water_gauge')), @tf_seq_no, @element_no, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -94,7 +94,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_other_technique';
         INSERT INTO wcat_other_technique (other_seq_no, tf_seq_no, other_compressors, sro_plants, dehumidifiers, other, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_other_technique')), @tf_seq_no, @none, @none, @none, @none, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_other_technique')), @tf_seq_no, @none, @none, @none, @none, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -103,7 +103,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_service_reservoir';
         INSERT INTO wcat_service_reservoir (reservoir_seq_no, site_seq_no, element_no, ventilation, overflow, alarm_w_level_high, alarm_w_level_low, alarm_trespass, enclosed, planting_nearby, fire_hydrant, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_service_reservoir')), @site_seq_no, @element_no, @none, @none, @none, @none, @none, @none, @none, @none, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_service_reservoir')), @site_seq_no, @element_no, @none, @none, @none, @none, @none, @none, @none, @none, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -112,7 +112,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_hydrophore';
         INSERT INTO wcat_hydrophore (hydro_seq_no, site_seq_no, element_no, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_hydrophore')), @site_seq_no, @element_no, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_hydrophore')), @site_seq_no, @element_no, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -121,7 +121,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_service_pump';
         INSERT INTO wcat_service_pump (pump_seq_no, site_seq_no, element_no, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_service_pump')), @site_seq_no, @element_no, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_service_pump')), @site_seq_no, @element_no, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -130,7 +130,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_water_tower';
         INSERT INTO wcat_water_tower (tower_seq_no, site_seq_no, element_no, ventilation, overflow, alarm_w_level_high, alarm_w_level_low, alarm_trespass, enclosed, planting_nearby, fire_hydrant, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_water_tower')), @site_seq_no, @element_no, @none, @none, @none, @none, @none, @none, @none, @none, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_water_tower')), @site_seq_no, @element_no, @none, @none, @none, @none, @none, @none, @none, @none, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -139,7 +139,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_booster';
         INSERT INTO wcat_booster (booster_seq_no, site_seq_no, element_no, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_booster')), @site_seq_no, @element_no, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_booster')), @site_seq_no, @element_no, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -148,7 +148,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_dist_system';
         INSERT INTO wcat_dist_system (system_seq_no, site_seq_no, sectioning, return_flow_protection, standpipes, wells, comments, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_dist_system')), @site_seq_no, @none, @none, @none, @none, @comments, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_dist_system')), @site_seq_no, @none, @none, @none, @none, @comments, @created, @created_by;
         COMMIT TRANSACTION;
       end
 
@@ -157,7 +157,7 @@ namespace SelroRo
         BEGIN TRANSACTION;
         UPDATE increment SET last_used = last_used + 1 WHERE table_name = 'wcat_preparedness';
         INSERT INTO wcat_preparedness (preparedness_seq_no, site_seq_no, waterquality, control_by_law, notification_obligations, management_system, waterworks_operation, waterworks_hygiene, condition_report_own, condition_report_other, maintenance_schedule, contingency_plan, emergency_water, emergency_power, exeption, created, created_by)
-        SELECT CONVERT(NUMERIC,(SELECT CONVERT(VARCHAR, increment.last_used) FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT CONVERT(VARCHAR, last_used) FROM increment WHERE table_name = 'wcat_preparedness')), @site_seq_no, @none, @none, @none, @none, @none, @none, @none, @none, @none, @none, @none, @none, @none, @created, @created_by;
+        SELECT CONVERT(NUMERIC,(SELECT increment.last_used * 1000000 FROM increment WHERE increment.table_name = 'SOURCE') + (SELECT last_used FROM increment WHERE table_name = 'wcat_preparedness')), @site_seq_no, @none, @none, @none, @none, @none, @none, @none, @none, @none, @none, @none, @none, @none, @created, @created_by;
         COMMIT TRANSACTION;
       end
       ";
@@ -173,7 +173,7 @@ namespace SelroRo
       string runIntervalSeconds = @"60";
       string active = @"'1'";
       int serverState = 1;
-      string created = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
+      string created = @"'" + DateTime.Now.ToString("s") + @"'";
       string created_by = @"'MT_srv'";
       
       string sql = "INSERT INTO SFC_QueueServer ( QueueServerId, ServerName, ModuleCode, RunIntervalSeconds, Active, ServerState, created, created_by)";
@@ -199,7 +199,7 @@ namespace SelroRo
     {
       string queueServerId = @"'MICRO'";
       string newRunIntervalSeconds = runIntervalSeconds.ToString();
-      string changed = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
+      string changed = @"'" + DateTime.Now.ToString("s") + @"'";
       string changed_by = @"'MT_srv'";
       string sql = "UPDATE sfc_queueserver SET runintervalseconds = " + newRunIntervalSeconds + ", changed = " + changed + ", changed_by = " + changed_by + " WHERE queueserverid = " + queueServerId;
       return sql;
@@ -230,8 +230,8 @@ namespace SelroRo
       string newCommandAction = "'Retrieve'";
       string newCommandObjectId = SqlLiteral(relationId.insp_seq_no + "|" + relationId.site_id + "|" + relationId.ext_id);
       int newCommandState = 2;
-      string newProcessStartStamp = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
-      string changed = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
+      string newProcessStartStamp = @"'" + DateTime.Now.ToString("s") + @"'";
+      string changed = @"'" + DateTime.Now.ToString("s") + @"'";
       string changed_by = @"'MT_srv'";
       string sql = "UPDATE sfc_queueitem SET commandaction = " + newCommandAction + ", commandobjectid = " + newCommandObjectId + ", commandstate = " + newCommandState + ", processstartstamp = " + newProcessStartStamp + ", changed = " + changed + ", changed_by = " + changed_by + " WHERE commandsequenceid = " + commandSequenceId;
       return sql;
@@ -243,8 +243,8 @@ namespace SelroRo
       string newCommandAction = "'Failed'";
       string newCommandObjectId = SqlLiteral(relationId.insp_seq_no + "|" + relationId.site_id);
       int newCommandState = 4;
-      string newProcessStartStamp = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
-      string changed = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
+      string newProcessStartStamp = @"'" + DateTime.Now.ToString("s") + @"'";
+      string changed = @"'" + DateTime.Now.ToString("s") + @"'";
       string changed_by = @"'MT_srv'";
       string sql = "UPDATE sfc_queueitem SET commandaction = " + newCommandAction + ", commandobjectid = " + newCommandObjectId + ", commandstate = " + newCommandState + ", processstartstamp = " + newProcessStartStamp + ", changed = " + changed + ", changed_by = " + changed_by + " WHERE commandsequenceid = " + commandSequenceId;
       return sql;
@@ -255,8 +255,8 @@ namespace SelroRo
       string commandSequenceId = SqlLiteral(relationId.queue_id);
       string newCommandAction = "'Retrieved'";
       int newCommandState = 3;
-      string newProcessStopStamp = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
-      string changed = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
+      string newProcessStopStamp = @"'" + DateTime.Now.ToString("s") + @"'";
+      string changed = @"'" + DateTime.Now.ToString("s") + @"'";
       string changed_by = @"'MT_srv'";
       string sql = "UPDATE sfc_queueitem SET commandaction = " + newCommandAction + ", commandstate = " + newCommandState + ", processstopstamp = " + newProcessStopStamp + ", changed = " + changed + ", changed_by = " + changed_by + " WHERE commandsequenceid = " + commandSequenceId;
       return sql;
@@ -267,8 +267,8 @@ namespace SelroRo
       string commandSequenceId = SqlLiteral(relationId.queue_id);
       string newCommandAction = "'Deleted'";
       int newCommandState = 3;
-      string newProcessStopStamp = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
-      string changed = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
+      string newProcessStopStamp = @"'" + DateTime.Now.ToString("s") + @"'";
+      string changed = @"'" + DateTime.Now.ToString("s") + @"'";
       string changed_by = @"'MT_srv'";
       string sql = "UPDATE sfc_queueitem SET commandaction = " + newCommandAction + ", commandstate = " + newCommandState + ", processstopstamp = " + newProcessStopStamp + ", changed = " + changed + ", changed_by = " + changed_by + " WHERE commandsequenceid = " + commandSequenceId;
       return sql;
@@ -281,7 +281,7 @@ namespace SelroRo
       string logseverity = a_logseverity;
       string messagetext = @"'" + (a_messagetext ?? "").Replace("'", "''") + @"'";
       string datetext = "NULL";
-      string created = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
+      string created = @"'" + DateTime.Now.ToString("s") + @"'";
       string created_by = @"'MT_srv'";
 
       if (a_commandsequenceid.Length > 0) commandsequenceid = a_commandsequenceid;
@@ -317,7 +317,7 @@ namespace SelroRo
     private string Sql_UpdateQueueServerLatestExecutionStamp()
     {
       string queueServerId = @"'MICRO'";
-      string changed = @"'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + @"'";
+      string changed = @"'" + DateTime.Now.ToString("s") + @"'";
       string changed_by = @"'MT_srv'";
       string sql = "UPDATE sfc_queueserver SET latestexecutionstamp = GETDATE(), changed = " + changed + ", changed_by = " + changed_by + " WHERE queueserverid = " + queueServerId;
       return sql;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -69,7 +70,7 @@ namespace SelroRo.Tests
             Assert.Equal("wcat_filter|Filter|1|Filtrene skal returskylles oftere Returskyl ugentligt,wcat_oxygenation|Iltning/Reaktion|2|", TestDatabase.Values("SELECT table_name + '|' + attr_name + '|' + attr_condition + '|' + COALESCE(attr_comments, '') FROM wcat_inspec_report ORDER BY table_name"));
             Assert.Equal("12.50|Dansk Filter's A/S", TestDatabase.Scalar("SELECT CONVERT(VARCHAR, capacity) + '|' + manufacture FROM wcat_filter"));
             Assert.Equal(Convert.FromBase64String("/9j/4AAQSkZJRgABAQA="), TestDatabase.Query("SELECT m.media FROM wcat_inspec_report_media m JOIN wcat_inspec_report r ON r.report_seq_no = m.report_seq_no WHERE r.table_name = 'wcat_filter'").Rows[0][0]);
-            Assert.Equal(Jpeg, TestDatabase.Query("SELECT media FROM wcat_media WHERE tf_seq_no = 11").Rows[0][0]);
+            Assert.Equal(Jpeg, TestDatabase.Query("SELECT media FROM wcat_media WHERE tf_seq_no = 1000001").Rows[0][0]);
             Assert.Equal("724351.928636", TestDatabase.Scalar("SELECT CONVERT(VARCHAR, geo_x_coor) FROM wcat_media"));
             Assert.Equal("Samlet: tilfredsstillende", TestDatabase.Scalar("SELECT comments FROM ind_evaluation WHERE label_code = 'A01'"));
             Assert.Equal("Retrieved|3", TestDatabase.Scalar("SELECT commandaction + '|' + CONVERT(VARCHAR, commandstate) FROM sfc_queueitemlog"));
@@ -147,6 +148,33 @@ namespace SelroRo.Tests
             Assert.True(Task.Run(() => ServiceHost.Work()).Wait(TimeSpan.FromSeconds(60)));
 
             Assert.Equal("3", TestDatabase.Scalar("SELECT COUNT(*) FROM ind_inspec_report_media WHERE filename = 'BilledeFraUrl.jpg'"));
+            // Each key is the SOURCE counter (1) times 1000000 plus the table's counter.
+            Assert.Equal("1000001,1000002,1000003", TestDatabase.Values("SELECT CONVERT(VARCHAR, media_seq_no) FROM ind_inspec_report_media ORDER BY media_seq_no"));
+        }
+
+        [Fact]
+        public void Answers_AreSavedUnderACultureWhoseTimeSeparatorIsNotAColon()
+        {
+            string extId = Uploaded("aggregate.sql", "42|7");
+            TeltevikStandIn.SupplyAnswers(extId, TestDatabase.Data("aggregate-answers.xml"));
+            TeltevikStandIn.SupplyFile("42-TANK01-1.jpg", Jpeg);
+            var culture = (CultureInfo)CultureInfo.GetCultureInfo("da-DK").Clone();
+            culture.DateTimeFormat.TimeSeparator = ".";
+            CultureInfo before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = culture;
+            try
+            {
+                ServiceHost.Work();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
+
+            Assert.Equal("Spild ved påfyldningsstuds", TestDatabase.Scalar("SELECT control_comments FROM ind_inspec_report WHERE control_item_id = 'TANK01'"));
+            Assert.Equal(DateTime.Now.ToString("dd-MM-yyyy"), TestDatabase.Scalar("SELECT CONVERT(VARCHAR(10), changed, 105) FROM ind_inspec_report WHERE control_item_id = 'TANK01'"));
+            Assert.Equal("1800.00", TestDatabase.Scalar("SELECT CONVERT(VARCHAR, volume) FROM tank WHERE tank_seq_no = 88"));
+            Assert.Equal("Retrieved|3", TestDatabase.Scalar("SELECT commandaction + '|' + CONVERT(VARCHAR, commandstate) FROM sfc_queueitemlog"));
         }
     }
 }

@@ -67,6 +67,7 @@ namespace SelroRo.Tests
             XElement form = UploadedForm(1, "44|9");
             Assert.Single(Element(form, "Generelt - Samlet vurdering").Descendants(Form + "Id"), id => id.Value == "ind_evaluation$comments$9$L01$agr");
             Assert.Contains(Element(form, "Dyrehold - Registreret produktion").Descendants(Form + "Id"), id => id.Value == "note$Dyrehold - Registreret produktion");
+            Assert.Equal(new[] { "t02r01 710" }, Element(form, "Dyrehold - Tilladt produktion").Element(Form + "ElementList").Elements(Form + "Element").Select(e => (string)e.Element(Form + "Id")));
 
             // Sent again, the site's evaluation rows already exist.
             TestDatabase.Queue(2, "Send", "44|9");
@@ -97,8 +98,8 @@ namespace SelroRo.Tests
 
             ServiceHost.Work();
 
-            Assert.Equal("11", TestDatabase.Scalar("SELECT tf_seq_no FROM wcat_treatment_facility WHERE site_seq_no = 8"));
-            Assert.Equal("11", TestDatabase.Scalar("SELECT tf_seq_no FROM wcat_filter"));
+            Assert.Equal("1000001", TestDatabase.Scalar("SELECT tf_seq_no FROM wcat_treatment_facility WHERE site_seq_no = 8"));
+            Assert.Equal("1000001", TestDatabase.Scalar("SELECT tf_seq_no FROM wcat_filter"));
             XElement form = UploadedForm(1, "43|8");
             string[] sections = Labels(form, "GroupElement").Concat(Labels(form, "DataElement")).ToArray();
             foreach (string section in new[] { "Tilsyn", "Basisoplysninger", "Beredskab/Egenkontrol og prøvetagningssteder", "Bygning (behandlingsanlæg)", "Filtre og iltning/reaktion", "Skyllevand og skyllepumper", "Samlet vurdering" })

@@ -1,4 +1,4 @@
--- A farm ("agr") with an inspection (44): livestock, a slurry tank and a dung heap (their auto records
+-- A farm ("agr") with an inspection (44): livestock, registered and permitted, a slurry tank and a dung heap (their auto records
 -- are inserted by the upload), and an evaluation label.
 INSERT INTO site_type (site_type_id, sys_type) VALUES ('LAND', 'agr');
 INSERT INTO postal_codes (postal_codes_id, postal_codes_name) VALUES ('8300', 'Odder');
@@ -20,3 +20,5 @@ INSERT INTO std00023 (storage_type, storage_type_name, solid_liquid) VALUES ('GY
 INSERT INTO std00023 (storage_type, storage_type_name, solid_liquid) VALUES ('MP', 'Møddingsplads', 'p');
 INSERT INTO agr_storage_tank (storage_seq_no, ind_seq_no, element_no, storage_type, building_date, volume, not_in_use) VALUES (600, 90, 'B1', 'GY', '2001-05-01', 2000, '0');
 INSERT INTO agr_storage_tank (storage_seq_no, ind_seq_no, element_no, storage_type, building_date, total_area, not_in_use) VALUES (601, 90, 'M1', 'MP', '2003-05-01', 120, '0');
+INSERT INTO std00160_perm (species, stablesystem, species_name) VALUES ('SLAGT', 'FS', 'Slagtesvin');
+INSERT INTO agr_perm_livestock (perm_seq_no, ind_seq_no, species, stablesystem, no_of_animals, time_stable, unit, corr_unit, perm_date) VALUES (710, 90, 'SLAGT', 'FS', 1500, 100, 0.0286, 1, '2020-01-01');
