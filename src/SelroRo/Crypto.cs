@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Security.Cryptography;
 
@@ -6,8 +7,8 @@ namespace SelroRo
 {
     public static class Crypto
     {
-        // 256-bit key; supply the deployment's own value.
-        private static readonly byte[] key = new byte[32];
+        // 256-bit key, base64 in the CryptoKey setting of App.config; supply the deployment's own value.
+        private static readonly byte[] key = Convert.FromBase64String(ConfigurationManager.AppSettings["CryptoKey"]);
 
         // 128-bit IV; supply the deployment's own value.
         private static readonly byte[] iv = new byte[16];

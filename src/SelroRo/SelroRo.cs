@@ -63,6 +63,8 @@ namespace SelroRo
         /// </summary>
         protected override void OnStop()
         {
+            // No new pass starts once stopping has begun. A start builds a new timer in OnStart.
+            myTimer.Stop();
             // Waits for any run already in progress so the service does not stop in the middle of
             // a queue pass. The stop request blocks until Work clears isWorking.
             while (isWorking)
@@ -638,12 +640,13 @@ namespace SelroRo
             {
                 EventLog.CreateEventSource(name, "CaltetixEventLog");
             }
-            // copy the event message file and the category message file to systemdir
-            string exmsgfilesource = System.Environment.CurrentDirectory + @"\GeokonEventMessageFile.dll";
+            // copy the event message file and the category message file from the folder of
+            // SelroRo.exe to systemdir
+            string exmsgfilesource = System.IO.Path.GetDirectoryName(typeof(SelroRoInstaller).Assembly.Location) + @"\GeokonEventMessageFile.dll";
             string exmsgfiletarget = System.Environment.SystemDirectory + @"\GeokonEventMessageFile.dll";
             System.IO.File.Copy(exmsgfilesource, exmsgfiletarget, true);
 
-            string catmsgfilesource = System.Environment.CurrentDirectory + @"\GeokonCategoryMessageFile.dll";
+            string catmsgfilesource = System.IO.Path.GetDirectoryName(typeof(SelroRoInstaller).Assembly.Location) + @"\GeokonCategoryMessageFile.dll";
             string catmsgfiletarget = System.Environment.SystemDirectory + @"\GeokonCategoryMessageFile.dll";
             System.IO.File.Copy(catmsgfilesource, catmsgfiletarget, true);
 
@@ -670,6 +673,10 @@ namespace SelroRo
             catch (Exception)
             {
                 // do nothing
+            }
+            finally
+            {
+                rkey?.Close();
             }
         }
     }

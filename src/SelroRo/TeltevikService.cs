@@ -156,7 +156,10 @@ namespace SelroRo
                 HttpWebRequest request = CreateRequest(requestUrl, "POST");
                 request.ContentLength = post.Length;
 
-                request.GetRequestStream().Write(post, 0, post.Length);
+                using (Stream requestStream = request.GetRequestStream())
+                {
+                    requestStream.Write(post, 0, post.Length);
+                }
                 HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse();
 
                 StringBuilder xmlResponseBuilder = new StringBuilder();
@@ -349,6 +352,8 @@ namespace SelroRo
             }
             catch (Exception tempException)
             {
+                // An error answer from the server comes with its own response, closed here too.
+                (tempException as WebException)?.Response?.Close();
                 if (writeDebugXmlFiles) 
                 {
                     WriteXmlToFile(tempException.ToString(), "PictureException", relationId);
