@@ -204,7 +204,7 @@ CREATE TABLE bor_struct (code varchar(10), name varchar(100));
 
 -- =====================================================================================
 -- (4) Download/save job (Database.SaveInspection -> SaveInspectionVirkAgr / SaveInspectionWater,
---     Sql_Update_* / Sql_Insert_* of Database.3-6.cs, Get_seq_no, SaveNote)
+--     Sql_Update_* / Sql_Insert_* of Database.*Updates*.cs, Get_seq_no, SaveNote)
 --     Tables first needed here; every other table the save path writes is above, with its columns.
 -- =====================================================================================
 
