@@ -118,8 +118,8 @@ namespace SelroRo
 
         public static string AesEncryptText(string plainText)
         {
-            var plainBytes = EncryptStringToBytes_Aes(plainText, key, iv);
-            return Convert.ToBase64String(plainBytes);
+            var cipherBytes = EncryptStringToBytes_Aes(plainText, key, iv);
+            return Convert.ToBase64String(cipherBytes);
         }
 
         public static string AesDecryptText(string cipherText)

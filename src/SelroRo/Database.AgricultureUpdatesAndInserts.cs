@@ -286,19 +286,19 @@ namespace SelroRo
                 if (a_value.Length < 1)
                     return "";
 
-                string temp1 = "'" + a_value.Substring(0, 1).Replace("'", "''") + "'";
-                string temp2 = "'" + a_value.Substring(1).Replace("'", "''") + "'";
+                string recip_type = "'" + a_value.Substring(0, 1).Replace("'", "''") + "'";
+                string recip_no = "'" + a_value.Substring(1).Replace("'", "''") + "'";
 
                 if (a_value.Substring(1).Length == 0)
                 {
-                    temp2 = "NULL";
+                    recip_no = "NULL";
                 }
 
                 // This update has no "value differs" guard, so it always rewrites the row and
                 // refreshes changed and changed_by.
                 return
                 "UPDATE agr_w_water_emis " +
-                "SET agr_w_water_emis.recip_type = " + temp1 + ", agr_w_water_emis.recip_no = " + temp2 + ", agr_w_water_emis.changed = " + changed + ", agr_w_water_emis.changed_by = " + changed_by + " " +
+                "SET agr_w_water_emis.recip_type = " + recip_type + ", agr_w_water_emis.recip_no = " + recip_no + ", agr_w_water_emis.changed = " + changed + ", agr_w_water_emis.changed_by = " + changed_by + " " +
                 "WHERE " +
                 "agr_w_water_emis.ind_seq_no = " + ind_seq_no + " AND " +
                 "agr_w_water_emis.act_emis_type = " + act_emis_type;
@@ -578,8 +578,8 @@ namespace SelroRo
             // merge_field_word is '1' only for files whose type is exactly "jpg" (case-sensitive);
             // every other type gets '0'.
             string merge_field_word = "'0'";
-            string circular_ok = "'" + System.DateTime.Now.ToString("s") + "'";
-            string circular_ok_by = "'MT_srv'";
+            string created = "'" + System.DateTime.Now.ToString("s") + "'";
+            string created_by = "'MT_srv'";
 
             // Each empty GPS field is stored as NULL instead of an empty string.
             if (a_geo_x_coor.Length > 0) { geo_x_coor = "'" + a_geo_x_coor.Replace("'", "''") + "'"; }
@@ -601,7 +601,7 @@ namespace SelroRo
 
             + media_seq_no + ", " + insp_seq_no + ", " + control_item_id + ", @file, " + filename + ", " + filetype + ", "
             + geo_x_coor + ", " + geo_y_coor + ", " + geo_altitude + ", " + geo_heading + ", " + geo_accuracy + ", " + geo_timestamp + ", " + geo_longitude + ", " + geo_latitude + ", "
-            + merge_field_word + ", " + circular_ok + ", " + circular_ok_by;
+            + merge_field_word + ", " + created + ", " + created_by;
 
             #endregion
 

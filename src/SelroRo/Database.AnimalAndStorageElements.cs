@@ -351,7 +351,7 @@ namespace SelroRo
 
             // Each Storag1 row becomes one group per site. Column 0 is the site key used in every
             // field id, and column 1 is the site number shown in the note titles.
-            Element[] topLevelElements2 = new GroupElement[noOfRows];
+            Element[] siteGroupElements = new GroupElement[noOfRows];
 
             for (var x = 0; x < noOfRows; x++)
             {
@@ -542,8 +542,8 @@ namespace SelroRo
                 ((DataElement)leafElements[4]).Create("t015r" + GetRowNo(x) + " " + inspectionHeader[0].ToString(), inspectionHeader[2].ToString() + " - Risikoområde", "", QuestionList_Stofld5, 5);
 
                 // Question_Sets
-                topLevelElements2[x] = new GroupElement();
-                ((GroupElement)topLevelElements2[x]).Create("t01r" + GetRowNo(x) + " " + inspectionHeader[0].ToString(), "Plads nr. " + inspectionHeader[1].ToString(), "Type: " + inspectionHeader[2].ToString(), leafElements, x + 1);
+                siteGroupElements[x] = new GroupElement();
+                ((GroupElement)siteGroupElements[x]).Create("t01r" + GetRowNo(x) + " " + inspectionHeader[0].ToString(), "Plads nr. " + inspectionHeader[1].ToString(), "Type: " + inspectionHeader[2].ToString(), leafElements, x + 1);
             }
 
             // The sites group is added only when Storag1 has rows. The site groups keep their row
@@ -551,7 +551,7 @@ namespace SelroRo
             if (noOfRows > 0)
             {
                 topLevelElements[index] = new GroupElement();
-                ((GroupElement)topLevelElements[index]).Create("t01", "Pladser", "Basis, Indretning, Afstandskrav, Overdækning, Risikoområde", topLevelElements2, index + 1);
+                ((GroupElement)topLevelElements[index]).Create("t01", "Pladser", "Basis, Indretning, Afstandskrav, Overdækning, Risikoområde", siteGroupElements, index + 1);
                 index++;
             }
 

@@ -166,11 +166,11 @@ namespace SelroRo
                 KeyValuePair[] typeList = new KeyValuePair[oxygenationTypeRows];
                 for (int i = 0; i < oxygenationTypeRows; i++)
                 {
-                    object[] oxygenationItemArray = oxygenationTypeDataTable.Rows[i].ItemArray;
+                    object[] oxygenationTypeItemArray = oxygenationTypeDataTable.Rows[i].ItemArray;
                     typeList[i] = new KeyValuePair();
                     typeList[i].Create(
-                        oxygenationItemArray[0].ToString(),
-                        oxygenationItemArray[1].ToString(),
+                        oxygenationTypeItemArray[0].ToString(),
+                        oxygenationTypeItemArray[1].ToString(),
                         i + 1
                     );
                 }
@@ -295,7 +295,7 @@ namespace SelroRo
             System.Data.DataTable specialWaterTreatmentDataTable = inspectionDataSet.Tables["SpecialWaterTreatment1"];
             int specialWaterTreatmentRows = specialWaterTreatmentDataTable.Rows.Count;
 
-            DataElement[] elementListFiltration = new DataElement[specialWaterTreatmentRows];
+            DataElement[] elementListSpecialWaterTreatment = new DataElement[specialWaterTreatmentRows];
 
             for (int i = 0; i < specialWaterTreatmentRows; i++)
             {
@@ -430,8 +430,8 @@ namespace SelroRo
                     false
                 );
 
-                elementListFiltration[i] = new DataElement();
-                elementListFiltration[i].Create(
+                elementListSpecialWaterTreatment[i] = new DataElement();
+                elementListSpecialWaterTreatment[i].Create(
                     CreateConditionId(itemArray[0].ToString(), "wcat_special_water_treatment", "", "Særlig vandbehandling"),
                     "Særlig vandbehandling nr. " + itemArray[1].ToString(),
                     CreateLabel("t") + GetSelectedValue(typeList),
@@ -440,7 +440,7 @@ namespace SelroRo
                 );
             }
 
-            return elementListFiltration;
+            return elementListSpecialWaterTreatment;
         }
 
         /// <summary>

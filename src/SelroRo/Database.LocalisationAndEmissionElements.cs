@@ -298,7 +298,7 @@ namespace SelroRo
             int dataTable_Air1_ROWS = dataTable_Air1.Rows.Count;
             // Both branches below fill this array from the same Air1 rows, so the query must
             // return all 17 columns even for non-"virk" sites, because column 16 is read in both.
-            Element[] elementList_Air1 = new DataElement[dataTable_Air1_ROWS];
+            Element[] elementList_Air = new DataElement[dataTable_Air1_ROWS];
 
             // Kilde Id, afkasthøjde over terræn/tag, afkastdiameter indvendig/udvendig, volumenstrøm, lufthastighed, røggastemp., bemærkning
             if (siteSysType == "virk")
@@ -321,13 +321,13 @@ namespace SelroRo
                     ((Text)itemList_Air1[8]).Create("ind_air_emis_source$comments$" + valueArray[0].ToString(), "Bemærkning", false, false, valueArray[16].ToString(), 120);
                     ((Comment)itemList_Air1[9]).Create("note$Luftemissioner - Afkast", "Notesblok", false, false, "");
 
-                    elementList_Air1[i] = new DataElement();
-                    ((DataElement)elementList_Air1[i]).Create("t01r" + GetRowNo(i) + " " + valueArray[0].ToString(), "Kilde Id: " + valueArray[1].ToString(), "", itemList_Air1, i + 1);
+                    elementList_Air[i] = new DataElement();
+                    ((DataElement)elementList_Air[i]).Create("t01r" + GetRowNo(i) + " " + valueArray[0].ToString(), "Kilde Id: " + valueArray[1].ToString(), "", itemList_Air1, i + 1);
                 }
                 if (dataTable_Air1_ROWS > 0)
                 {
                     outputElementList[numberOfElements] = new GroupElement();
-                    ((GroupElement)outputElementList[numberOfElements]).Create("t01", "Luftemissioner - Afkast", "Kilde id, afkasthøjde over terræn/tag, afkastdiameter indvendig/udvendig, volumenstrøm, lufthastighed, røggastemp., bemærkning", elementList_Air1, numberOfElements + 1);
+                    ((GroupElement)outputElementList[numberOfElements]).Create("t01", "Luftemissioner - Afkast", "Kilde id, afkasthøjde over terræn/tag, afkastdiameter indvendig/udvendig, volumenstrøm, lufthastighed, røggastemp., bemærkning", elementList_Air, numberOfElements + 1);
                     numberOfElements++;
                 }
             }
@@ -342,13 +342,13 @@ namespace SelroRo
                     ((Text)itemList_Air1[1]).Create("ind_air_emis_source$comments$" + valueArray[0].ToString(), "Beskrivelse", false, false, valueArray[16].ToString(), 120);
                     ((Comment)itemList_Air1[2]).Create("note$Luftemissioner - Afkast", "Notesblok", false, false, "");
 
-                    elementList_Air1[i] = new DataElement();
-                    ((DataElement)elementList_Air1[i]).Create("t01r" + GetRowNo(i) + " " + valueArray[0].ToString(), "Kilde Id: " + valueArray[1].ToString(), "", itemList_Air1, i + 1);
+                    elementList_Air[i] = new DataElement();
+                    ((DataElement)elementList_Air[i]).Create("t01r" + GetRowNo(i) + " " + valueArray[0].ToString(), "Kilde Id: " + valueArray[1].ToString(), "", itemList_Air1, i + 1);
                 }
                 if (dataTable_Air1_ROWS > 0)
                 {
                     outputElementList[numberOfElements] = new GroupElement();
-                    ((GroupElement)outputElementList[numberOfElements]).Create("t01", "Luftemissioner - Afkast", "Kilde id, beskrivelse", elementList_Air1, numberOfElements + 1);
+                    ((GroupElement)outputElementList[numberOfElements]).Create("t01", "Luftemissioner - Afkast", "Kilde id, beskrivelse", elementList_Air, numberOfElements + 1);
                     numberOfElements++;
                 }
             }
@@ -358,7 +358,7 @@ namespace SelroRo
             int dataTable_Air2_ROWS = dataTable_Air2.Rows.Count;
             // The variable is reused with a fresh array. The Air1 array is already held by the t01
             // group, so that group is not affected.
-            elementList_Air1 = new DataElement[dataTable_Air2_ROWS];
+            elementList_Air = new DataElement[dataTable_Air2_ROWS];
             for (int i = 0; i < dataTable_Air2_ROWS; i++)
             {
                 // The option lists are rebuilt on every row, so each SingleSelect gets its own
@@ -394,14 +394,14 @@ namespace SelroRo
                 ((SingleSelect)itemList_Air2[4]).Create("ind_air_emis_process$decontam_type$" + valueArray2[0].ToString(), "Rensning", false, optionsList_DecontamType, valueArray2[6].ToString());
                 ((Comment)itemList_Air2[5]).Create("note$Luftemissioner - Aktiviteter/processer", "Notesblok", false, false, "");
 
-                elementList_Air1[i] = new DataElement();
-                ((DataElement)elementList_Air1[i]).Create("t02r" + GetRowNo(i) + " " + valueArray2[0].ToString(), "Aktivitet/proces: " + valueArray2[2].ToString(), "", itemList_Air2, i + 1);
+                elementList_Air[i] = new DataElement();
+                ((DataElement)elementList_Air[i]).Create("t02r" + GetRowNo(i) + " " + valueArray2[0].ToString(), "Aktivitet/proces: " + valueArray2[2].ToString(), "", itemList_Air2, i + 1);
             }
 
             if (dataTable_Air2_ROWS > 0)
             {
                 outputElementList[numberOfElements] = new GroupElement();
-                ((GroupElement)outputElementList[numberOfElements]).Create("t02", "Luftemissioner - Aktiviteter/processer", "Kilde id, Aktivitet/proces, stof, Emi.konc., Rensning", elementList_Air1, numberOfElements + 1);
+                ((GroupElement)outputElementList[numberOfElements]).Create("t02", "Luftemissioner - Aktiviteter/processer", "Kilde id, Aktivitet/proces, stof, Emi.konc., Rensning", elementList_Air, numberOfElements + 1);
                 numberOfElements++;
             }
 
@@ -410,7 +410,7 @@ namespace SelroRo
             int dataTable_Air3_ROWS = dataTable_Air3.Rows.Count;
             // This is a fresh array again. The Air2 children stay with the t02 group created
             // above.
-            elementList_Air1 = new DataElement[dataTable_Air3_ROWS];
+            elementList_Air = new DataElement[dataTable_Air3_ROWS];
             for (int i = 0; i < dataTable_Air3_ROWS; i++)
             {
                 object[] valueArray = dataTable_Air3.Rows[i].ItemArray;
@@ -421,14 +421,14 @@ namespace SelroRo
                 ((Number)itemList_Air3[3]).Create("doNotUpdate", "År", true, false, "3000", "1800", valueArray[5].ToString(), 0, "");
                 ((Comment)itemList_Air3[4]).Create("note$Luftemissioner - Rumopvarmning", "Notesblok", false, false, "");
 
-                elementList_Air1[i] = new DataElement();
-                ((DataElement)elementList_Air1[i]).Create("t01r" + GetRowNo(i) + " " + valueArray[0].ToString(), "Rumopvarmning: " + valueArray[1].ToString(), "", itemList_Air3, i + 1);
+                elementList_Air[i] = new DataElement();
+                ((DataElement)elementList_Air[i]).Create("t01r" + GetRowNo(i) + " " + valueArray[0].ToString(), "Rumopvarmning: " + valueArray[1].ToString(), "", itemList_Air3, i + 1);
             }
 
             if (dataTable_Air3_ROWS > 0)
             {
                 outputElementList[numberOfElements] = new GroupElement();
-                ((GroupElement)outputElementList[numberOfElements]).Create("t03", "Luftemissioner - Rumopvarmning", "Type, mængde, beskrivelse, år", elementList_Air1, numberOfElements + 1);
+                ((GroupElement)outputElementList[numberOfElements]).Create("t03", "Luftemissioner - Rumopvarmning", "Type, mængde, beskrivelse, år", elementList_Air, numberOfElements + 1);
                 numberOfElements++;
             }
 
@@ -520,7 +520,7 @@ namespace SelroRo
 
             DataTable dataTable_Wwater1 = inspectionDataSet.Tables["Wwater1"];
             int dataTable_Wwater1_ROWS = dataTable_Wwater1.Rows.Count;
-            Element[] dataElementList_Wwater1 = new DataElement[dataTable_Wwater1_ROWS];
+            Element[] dataElementList_Wwater = new DataElement[dataTable_Wwater1_ROWS];
 
             // Krav Id, Id, Aktivitet/proces, Udledt spildevand, Rensning
             for (int i = 0; i < dataTable_Wwater1_ROWS; i++)
@@ -547,14 +547,14 @@ namespace SelroRo
                 ((SingleSelect)itemList_Wwater1[5]).Create("ind_w_water_amount$decontam_type$" + valueArray2[0].ToString() + "$" + valueArray2[1].ToString() + "$" + valueArray2[2].ToString(), "Rensning", false, optionsList_DecontamType, valueArray2[8].ToString());
                 ((Comment)itemList_Wwater1[6]).Create("note$Spildevand - Aktiviteter/processer", "Notesblok", false, false, "");
 
-                dataElementList_Wwater1[i] = new DataElement();
-                ((DataElement)dataElementList_Wwater1[i]).Create("t01r" + GetRowNo(i) + " " + valueArray2[0].ToString(), "Aktivitet/proces: " + valueArray2[3].ToString(), "", itemList_Wwater1, i + 1);
+                dataElementList_Wwater[i] = new DataElement();
+                ((DataElement)dataElementList_Wwater[i]).Create("t01r" + GetRowNo(i) + " " + valueArray2[0].ToString(), "Aktivitet/proces: " + valueArray2[3].ToString(), "", itemList_Wwater1, i + 1);
             }
 
             if (dataTable_Wwater1_ROWS > 0)
             {
                 outputElementList[numberOfElements] = new GroupElement();
-                ((GroupElement)outputElementList[numberOfElements]).Create("t01", "Spildevand - Aktiviteter/processer", "Krav id, id, aktivitet/proces, Udledt spildevand, Rensning", dataElementList_Wwater1, numberOfElements + 1);
+                ((GroupElement)outputElementList[numberOfElements]).Create("t01", "Spildevand - Aktiviteter/processer", "Krav id, id, aktivitet/proces, Udledt spildevand, Rensning", dataElementList_Wwater, numberOfElements + 1);
                 numberOfElements++;
             }
 
@@ -563,7 +563,7 @@ namespace SelroRo
             int dataTable_Wwater2_ROWS = dataTable_Wwater2.Rows.Count;
             // This is a fresh array for the substances. The Wwater1 children remain with the t01
             // group.
-            dataElementList_Wwater1 = new DataElement[dataTable_Wwater2_ROWS];
+            dataElementList_Wwater = new DataElement[dataTable_Wwater2_ROWS];
             for (int i = 0; i < dataTable_Wwater2_ROWS; i++)
             {
                 object[] valueArray = dataTable_Wwater2.Rows[i].ItemArray;
@@ -573,14 +573,14 @@ namespace SelroRo
                 ((Number)itemList_Wwater2[2]).Create("ind_w_water_subst$permission_value_high$" + valueArray[0].ToString(), "Øvre kravværdi", false, false, "1000000", "0", valueArray[4].ToString(), 3, valueArray[5].ToString());
                 ((Comment)itemList_Wwater2[3]).Create("note$Spildevand - Stoffer", "Notesblok", false, false, "");
 
-                dataElementList_Wwater1[i] = new DataElement();
-                ((DataElement)dataElementList_Wwater1[i]).Create("t02r" + GetRowNo(i) + " " + valueArray[0].ToString(), "Stof: " + valueArray[1].ToString(), "", itemList_Wwater2, i + 1);
+                dataElementList_Wwater[i] = new DataElement();
+                ((DataElement)dataElementList_Wwater[i]).Create("t02r" + GetRowNo(i) + " " + valueArray[0].ToString(), "Stof: " + valueArray[1].ToString(), "", itemList_Wwater2, i + 1);
             }
 
             if (dataTable_Wwater2_ROWS > 0)
             {
                 outputElementList[numberOfElements] = new GroupElement();
-                ((GroupElement)outputElementList[numberOfElements]).Create("t02", "Spildevand - Stoffer", "Navn, nedre og øvre kravværdi", dataElementList_Wwater1, numberOfElements + 1);
+                ((GroupElement)outputElementList[numberOfElements]).Create("t02", "Spildevand - Stoffer", "Navn, nedre og øvre kravværdi", dataElementList_Wwater, numberOfElements + 1);
                 numberOfElements++;
             }
 

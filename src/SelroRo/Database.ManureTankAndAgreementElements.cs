@@ -341,9 +341,9 @@ namespace SelroRo
             int childElementNo = 0;
 
             //Agreements group (t01)
-            DataTable colLetterTable = inspectionDataSet.Tables["Manure1"];
+            DataTable agreementTable = inspectionDataSet.Tables["Manure1"];
             // Each agreement row becomes one data element; rows are kept in table order.
-            int rowCount = colLetterTable.Rows.Count;
+            int rowCount = agreementTable.Rows.Count;
             // Agreements are flat data elements, not nested groups, because each agreement has a
             // single set of fields.
             Element[] groupElement01 = new DataElement[rowCount];
@@ -352,7 +352,7 @@ namespace SelroRo
                 // Agreement columns: 0 is the agreement key in field names, 1 the editability flag
                 // string, 2 to 4 read-only display text, then value and unit pairs for each
                 // number.
-                object[] row01a = colLetterTable.Rows[row01].ItemArray;
+                object[] row01a = agreementTable.Rows[row01].ItemArray;
                 
 
                 //Agreement element (t01r00n)

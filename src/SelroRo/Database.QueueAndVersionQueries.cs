@@ -280,7 +280,7 @@ namespace SelroRo
       string queueserverid = @"'MICRO'";
       string logseverity = a_logseverity;
       string messagetext = @"'" + (a_messagetext ?? "").Replace("'", "''") + @"'";
-      string datetext = "NULL";
+      string datatext = "NULL";
       string created = @"'" + DateTime.Now.ToString("s") + @"'";
       string created_by = @"'MT_srv'";
 
@@ -289,9 +289,9 @@ namespace SelroRo
       if (e != null)
       {
         string exception = e.ToString().Replace("'", "´");
-        datetext = "'Exception: " + exception + "'";
+        datatext = "'Exception: " + exception + "'";
       }
-      string sql = "INSERT INTO sfc_queuelog ( commandsequenceid, queueserverid, logseverity, messagetext, datatext, created, created_by ) VALUES ( " + commandsequenceid + ", " + queueserverid + ", " + logseverity + ", " + messagetext + ", " + datetext + ", " + created + ", " + created_by + ")";
+      string sql = "INSERT INTO sfc_queuelog ( commandsequenceid, queueserverid, logseverity, messagetext, datatext, created, created_by ) VALUES ( " + commandsequenceid + ", " + queueserverid + ", " + logseverity + ", " + messagetext + ", " + datatext + ", " + created + ", " + created_by + ")";
 
       return sql;
     }

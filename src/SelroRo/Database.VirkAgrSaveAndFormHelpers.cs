@@ -13,7 +13,7 @@ namespace SelroRo
             try
             {
                 StringBuilder notes = new StringBuilder();
-                string brTag = "\r\n";
+                string lineBreak = "\r\n";
 
                 // Open the database connection
                 this.OpenConnection();
@@ -30,7 +30,7 @@ namespace SelroRo
                         {
                             // Format of the answerId string 'ext_no$table_name$column_name$...' where ... denotes additional info like option value and/or meta data table name
                             string answerId = answer[ansIndex].Id;
-                            string answerText = answer[ansIndex].Value.Replace("\n", brTag);   // Turn linebreaks into CRLF
+                            string answerText = answer[ansIndex].Value.Replace("\n", lineBreak);   // Turn linebreaks into CRLF
                             string[] answerParts = answerId.Split('$');
                             string sqlUpdate = "";
 
@@ -39,7 +39,7 @@ namespace SelroRo
                                 case "note":
                                     if (answerText.Length > 0)
                                     {
-                                        string note = brTag + brTag + answerParts[1] + ":" + brTag + answerText;
+                                        string note = lineBreak + lineBreak + answerParts[1] + ":" + lineBreak + answerText;
                                         notes.Append(note);
                                     }
                                     break;

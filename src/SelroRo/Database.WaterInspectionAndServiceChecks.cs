@@ -29,9 +29,9 @@ namespace SelroRo
 
 			ArrayList group_Element_ArrayList = new ArrayList();
 
-			GroupElement gr_DoserKalk = new GroupElement ();
-			gr_DoserKalk.Create ("doNotUpdate", "Filtre og iltning/reaktion", "", CreateElementList_Filtration (ref inspectionDataSet, geolocationEnabled, ref stdComments_Treat), 0);
-			group_Element_ArrayList.Add (gr_DoserKalk);
+			GroupElement gr_Filtration = new GroupElement ();
+			gr_Filtration.Create ("doNotUpdate", "Filtre og iltning/reaktion", "", CreateElementList_Filtration (ref inspectionDataSet, geolocationEnabled, ref stdComments_Treat), 0);
+			group_Element_ArrayList.Add (gr_Filtration);
 
 			GroupElement gr_Special_Water_Treatment = new GroupElement ();
 			gr_Special_Water_Treatment.Create ("doNotUpdate", "Særlig vandbehandling", "", CreateElementList_SpecialWaterTreatment(ref inspectionDataSet, geolocationEnabled, ref stdComments_Treat), 0);
@@ -41,13 +41,13 @@ namespace SelroRo
 			gr_Flush.Create ("doNotUpdate", "Skyllevand og skyllepumper", "", CreateElementList_FlushWater_FlushPump(ref inspectionDataSet, geolocationEnabled, ref stdComments_Treat), 0);
 			group_Element_ArrayList.Add (gr_Flush);
 
-			GroupElement gr_OtherTechniqueKemikaliestativ = new GroupElement ();
-			gr_OtherTechniqueKemikaliestativ.Create ("doNotUpdate", "Øvrig teknik og vandmålere", "", CreateElementList_OtherTechnique(ref inspectionDataSet, geolocationEnabled, ref stdComments_Treat), 0);
-			group_Element_ArrayList.Add (gr_OtherTechniqueKemikaliestativ);
+			GroupElement gr_OtherTechnique = new GroupElement ();
+			gr_OtherTechnique.Create ("doNotUpdate", "Øvrig teknik og vandmålere", "", CreateElementList_OtherTechnique(ref inspectionDataSet, geolocationEnabled, ref stdComments_Treat), 0);
+			group_Element_ArrayList.Add (gr_OtherTechnique);
 
-			GroupElement gr_ServiceReservoirPumpingOut = new GroupElement ();
-			gr_ServiceReservoirPumpingOut.Create ("doNotUpdate", "Rentvandsbeholdere", "", CreateElementList_ServiceReservoir(ref inspectionDataSet, geolocationEnabled, ref stdComments_Supply), 0);
-			group_Element_ArrayList.Add (gr_ServiceReservoirPumpingOut);
+			GroupElement gr_ServiceReservoir = new GroupElement ();
+			gr_ServiceReservoir.Create ("doNotUpdate", "Rentvandsbeholdere", "", CreateElementList_ServiceReservoir(ref inspectionDataSet, geolocationEnabled, ref stdComments_Supply), 0);
+			group_Element_ArrayList.Add (gr_ServiceReservoir);
 
 			GroupElement gr_PumpingOut = new GroupElement ();
 			gr_PumpingOut.Create ("doNotUpdate", "Hydroforer og rentvandspumper", "", CreateElementList_PumpingOut(ref inspectionDataSet, geolocationEnabled, ref stdComments_Supply), 0);
@@ -480,11 +480,11 @@ namespace SelroRo
 
 		private string[] ExtractGeolocation(Geolocation geolocation)
 		{
-			string[] kbs = {"", "", "", "", "", "", "", ""};
+			string[] geolocationValues = {"", "", "", "", "", "", "", ""};
 
 			if ((geolocation == null) || (geolocation.Longitude.Length == 0) || (geolocation.Latitude.Length == 0)) 
 			{
-				return kbs;
+				return geolocationValues;
 			}
 
 			try 
@@ -522,33 +522,33 @@ namespace SelroRo
 				string gpsLon = lon.ToString ("F6").Replace (",", ".");
 				string gpsLat = lat.ToString ("F6").Replace (",", ".");
 
-				kbs[0] = utmE;
-				kbs[1] = utmN;
-				kbs[2] = alt_str;
-				kbs[3] = head_str;
-				kbs[4] = acc_str;
-				kbs[5] = time_str;
-				kbs[6] = gpsLon;
-				kbs[7] = gpsLat;
+				geolocationValues[0] = utmE;
+				geolocationValues[1] = utmN;
+				geolocationValues[2] = alt_str;
+				geolocationValues[3] = head_str;
+				geolocationValues[4] = acc_str;
+				geolocationValues[5] = time_str;
+				geolocationValues[6] = gpsLon;
+				geolocationValues[7] = gpsLat;
 
 				if (alt == 0) 
 				{ 
-					kbs[2] = "";
+					geolocationValues[2] = "";
 				}
 				if (head == 0) 
 				{ 
-					kbs[3] = "";
+					geolocationValues[3] = "";
 				}
 				if (acc == 0) 
 				{ 
-					kbs[4] = "";
+					geolocationValues[4] = "";
 				}
 				if (dateTime.Year == 1) 
 				{ 
-					kbs[5] = "";
+					geolocationValues[5] = "";
 				}
 
-				return kbs;
+				return geolocationValues;
 			} 
 			catch 
 			{

@@ -18,23 +18,23 @@ namespace SelroRo
             // Needs at least one row in "Supervision1", or the index throws. Column 0 is the
             // record id appended to every field id here, and column 1 holds the prefilled
             // participants text.
-            var workflowStateRow = inspectionDataSet.Tables["Supervision1"].Rows[0].ItemArray;
+            var supervisionRow = inspectionDataSet.Tables["Supervision1"].Rows[0].ItemArray;
 
             // The date field is read-only and is filled with today's local date as dd-MM-yyyy, not
             // a stored date. Only the participants field (up to 1024 characters) can be edited.
             Teltevik.entities.request.DataItem[] dataItemReadOnly1 = { new Teltevik.entities.request.Date(), new Teltevik.entities.request.Text()};
             ((Teltevik.entities.request.Date)dataItemReadOnly1[0]).Create(
-                "ind_inspec_real$act_date$"	+ workflowStateRow[0],
+                "ind_inspec_real$act_date$"	+ supervisionRow[0],
                 "Dato",
                 false,
                 readOnly: true,
                 dateAsXMLstring: DateTime.Now.ToString("dd-MM-yyyy"));
 			((Teltevik.entities.request.Text)dataItemReadOnly1[1]).Create(
-                "ind_inspec_real$participants$"	+ workflowStateRow[0],
+                "ind_inspec_real$participants$"	+ supervisionRow[0],
                 "Deltagere",
                 false,
                 false,
-                workflowStateRow[1].ToString(),
+                supervisionRow[1].ToString(),
                 1024);
 
             // Each section gets a pair: a standard-comment select built from the shared
@@ -42,13 +42,13 @@ namespace SelroRo
             // same record id, table and section name, so the pair stays tied to its section.
             Teltevik.entities.request.DataItem[] dataItemRoot1 = { new Teltevik.entities.request.SingleSelect(), new Teltevik.entities.request.Text() };
             ((Teltevik.entities.request.SingleSelect)dataItemRoot1[0]).Create(
-                CreateStdCommentId(workflowStateRow[0].ToString(), "ind_inspec_real", "", "Tilsynets formål"),
+                CreateStdCommentId(supervisionRow[0].ToString(), "ind_inspec_real", "", "Tilsynets formål"),
                 "Std. tilsynskommentar", 
                 false,
                 stdCommentsList,
                 "");
             ((Teltevik.entities.request.Text)dataItemRoot1[1]).Create(
-                CreateCommentId(workflowStateRow[0].ToString(), "ind_inspec_real", "", "Tilsynets formål"),
+                CreateCommentId(supervisionRow[0].ToString(), "ind_inspec_real", "", "Tilsynets formål"),
                 "Tilsynskommentar", 
                 false,
                 false,
@@ -57,13 +57,13 @@ namespace SelroRo
 
             Teltevik.entities.request.DataItem[] dataItemRoot2 = { new Teltevik.entities.request.SingleSelect(), new Teltevik.entities.request.Text() };
             ((Teltevik.entities.request.SingleSelect)dataItemRoot2[0]).Create(
-                CreateStdCommentId(workflowStateRow[0].ToString(), "ind_inspec_real", "", "Generel vurdering"),
+                CreateStdCommentId(supervisionRow[0].ToString(), "ind_inspec_real", "", "Generel vurdering"),
                 "Std. tilsynskommentar", 
                 false,
                 stdCommentsList,
                 "");
             ((Teltevik.entities.request.Text)dataItemRoot2[1]).Create(
-                CreateCommentId(workflowStateRow[0].ToString(), "ind_inspec_real", "", "Generel vurdering"),
+                CreateCommentId(supervisionRow[0].ToString(), "ind_inspec_real", "", "Generel vurdering"),
                 "Tilsynskommentar", 
                 false,
                 false,
@@ -72,13 +72,13 @@ namespace SelroRo
 
             Teltevik.entities.request.DataItem[] dataItemRoot3 = { new Teltevik.entities.request.SingleSelect(), new Teltevik.entities.request.Text()};
             ((Teltevik.entities.request.SingleSelect)dataItemRoot3[0]).Create(
-                CreateStdCommentId(workflowStateRow[0].ToString(), "ind_inspec_real", "", "Øvrige bemærkninger"),
+                CreateStdCommentId(supervisionRow[0].ToString(), "ind_inspec_real", "", "Øvrige bemærkninger"),
                 "Std. tilsynskommentar", 
                 false,
                 stdCommentsList,
                 "");
             ((Teltevik.entities.request.Text)dataItemRoot3[1]).Create(
-                CreateCommentId(workflowStateRow[0].ToString(), "ind_inspec_real", "", "Øvrige bemærkninger"),
+                CreateCommentId(supervisionRow[0].ToString(), "ind_inspec_real", "", "Øvrige bemærkninger"),
                 "Tilsynskommentar", 
                 false,
                 false,
@@ -93,9 +93,9 @@ namespace SelroRo
             dataElementsSup[0].Create("doNotUpdate", "Dato og deltagere", "", dataItemReadOnly1, 1);
             // The condition id uses the same record id, table and section name as the comment ids
             // in dataItemRoot1, linking the element to its own fields.
-            dataElementsSup[1].Create(CreateConditionId(workflowStateRow[0].ToString(), "ind_inspec_real", "", "Tilsynets formål"), "Tilsynets formål", "", dataItemRoot1, 2);
-            dataElementsSup[2].Create(CreateConditionId(workflowStateRow[0].ToString(), "ind_inspec_real", "", "Generel vurdering"), "Generel vurdering", "", dataItemRoot2, 3);
-            dataElementsSup[3].Create(CreateConditionId(workflowStateRow[0].ToString(), "ind_inspec_real", "", "Øvrige bemærkninger"), "Øvrige bemærkninger", "", dataItemRoot3, 4);
+            dataElementsSup[1].Create(CreateConditionId(supervisionRow[0].ToString(), "ind_inspec_real", "", "Tilsynets formål"), "Tilsynets formål", "", dataItemRoot1, 2);
+            dataElementsSup[2].Create(CreateConditionId(supervisionRow[0].ToString(), "ind_inspec_real", "", "Generel vurdering"), "Generel vurdering", "", dataItemRoot2, 3);
+            dataElementsSup[3].Create(CreateConditionId(supervisionRow[0].ToString(), "ind_inspec_real", "", "Øvrige bemærkninger"), "Øvrige bemærkninger", "", dataItemRoot3, 4);
 
             // Always four elements, since no branch here drops a section.
             return dataElementsSup;
@@ -735,20 +735,20 @@ namespace SelroRo
             keyValuePairAcceptability[2].Create("2", "Uacceptabel", 3);
             // Same three options as keyValuePairAcceptability, but each building-condition select
             // gets its own array instance.
-            var roofMaintenance = new Teltevik.entities.request.KeyValuePair[3];
-            roofMaintenance[0] = new Teltevik.entities.request.KeyValuePair();
-            roofMaintenance[0].Create("0", "God", 1);
-            roofMaintenance[1] = new Teltevik.entities.request.KeyValuePair();
-            roofMaintenance[1].Create("1", "Acceptabel", 2);
-            roofMaintenance[2]= new Teltevik.entities.request.KeyValuePair();
-            roofMaintenance[2].Create("2", "Uacceptabel", 3);
-            var wallMaintenance = new Teltevik.entities.request.KeyValuePair[3];
-            wallMaintenance[0] = new Teltevik.entities.request.KeyValuePair();
-            wallMaintenance[0].Create("0", "God", 1);
-            wallMaintenance[1] = new Teltevik.entities.request.KeyValuePair();
-            wallMaintenance[1].Create("1", "Acceptabel", 2);
-            wallMaintenance[2]= new Teltevik.entities.request.KeyValuePair();
-            wallMaintenance[2].Create("2", "Uacceptabel", 3);
+            var outerMaintenance = new Teltevik.entities.request.KeyValuePair[3];
+            outerMaintenance[0] = new Teltevik.entities.request.KeyValuePair();
+            outerMaintenance[0].Create("0", "God", 1);
+            outerMaintenance[1] = new Teltevik.entities.request.KeyValuePair();
+            outerMaintenance[1].Create("1", "Acceptabel", 2);
+            outerMaintenance[2]= new Teltevik.entities.request.KeyValuePair();
+            outerMaintenance[2].Create("2", "Uacceptabel", 3);
+            var innerMaintenance = new Teltevik.entities.request.KeyValuePair[3];
+            innerMaintenance[0] = new Teltevik.entities.request.KeyValuePair();
+            innerMaintenance[0].Create("0", "God", 1);
+            innerMaintenance[1] = new Teltevik.entities.request.KeyValuePair();
+            innerMaintenance[1].Create("1", "Acceptabel", 2);
+            innerMaintenance[2]= new Teltevik.entities.request.KeyValuePair();
+            innerMaintenance[2].Create("2", "Uacceptabel", 3);
 	
 			// add the contents to the soap element
 			var value = tableTF1.Rows[0].ItemArray;
@@ -767,8 +767,8 @@ namespace SelroRo
             ((Teltevik.entities.request.SingleSelect)dataItems[4]).Create("wcat_treatment_facility$alarm_security$" + value[0], "Alarmsikret", false, CreateAnswerKeyValuePairList(), value[5].ToString());
             ((Teltevik.entities.request.SingleSelect)dataItems[5]).Create("wcat_treatment_facility$ventilation$" + value[0], "Luftindtag/ventilation", false, CreateAnswerKeyValuePairList(), value[6].ToString());
             ((Teltevik.entities.request.SingleSelect)dataItems[6]).Create("wcat_treatment_facility$rat_barrier$" + value[0], "Afløbsforhold", false, keyValuePairAcceptability, value[7].ToString());
-            ((Teltevik.entities.request.SingleSelect)dataItems[7]).Create("wcat_treatment_facility$outer_maintenance$" + value[0], "Udvendig vedligehold", false, roofMaintenance, value[8].ToString());
-            ((Teltevik.entities.request.SingleSelect)dataItems[8]).Create("wcat_treatment_facility$inner_maintenance$" + value[0], "Indvendig vedligehold", false, wallMaintenance, value[9].ToString());
+            ((Teltevik.entities.request.SingleSelect)dataItems[7]).Create("wcat_treatment_facility$outer_maintenance$" + value[0], "Udvendig vedligehold", false, outerMaintenance, value[8].ToString());
+            ((Teltevik.entities.request.SingleSelect)dataItems[8]).Create("wcat_treatment_facility$inner_maintenance$" + value[0], "Indvendig vedligehold", false, innerMaintenance, value[9].ToString());
             ((Teltevik.entities.request.SingleSelect)dataItems[9]).Create("wcat_treatment_facility$fire_fighting_water_collect$" + value[0], "Brandbil kan hente vand", false, CreateAnswerKeyValuePairList(), value[10].ToString());
             ((Teltevik.entities.request.Text)dataItems[10]).Create("wcat_treatment_facility$comments$" + value[0], "Bemærkning", false, false, value[11].ToString(), 5000);
             ((Teltevik.entities.request.SingleSelect)dataItems[11]).Create(

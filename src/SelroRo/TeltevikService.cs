@@ -269,11 +269,11 @@ namespace SelroRo
             }
         }
 
-        public bool DeleteInspection(RelationId inspectionToDownload, out Exception e)
+        public bool DeleteInspection(RelationId inspectionToDelete, out Exception e)
         {
             try
             {
-                string requestUrl = this.conf.GetUrl(inspectionToDownload.ext_id, inspectionToDownload.site_id) + "&download=false&delete=true";
+                string requestUrl = this.conf.GetUrl(inspectionToDelete.ext_id, inspectionToDelete.site_id) + "&download=false&delete=true";
 
                 HttpWebRequest request = CreateRequest(requestUrl, "GET");
                 HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse();
@@ -288,14 +288,14 @@ namespace SelroRo
 
                 if (writeDebugXmlFiles) 
                 {
-                    WriteXmlToFile(xmlResponse, "DeleteResponse", inspectionToDownload);
+                    WriteXmlToFile(xmlResponse, "DeleteResponse", inspectionToDelete);
                 }
 
                 Response response = DeserializeResponse(xmlResponse);
 
                 e = null;
                 // The delete counts as done only if the service echoes back the same ext_id.
-                if (!response.Value.type.Equals("success") || !response.Value.value.Equals(inspectionToDownload.ext_id))
+                if (!response.Value.type.Equals("success") || !response.Value.value.Equals(inspectionToDelete.ext_id))
                 {
                     return false;
                 }
