@@ -619,7 +619,7 @@ namespace SelroRo
 
                 // The parameter is added to the shared command and never removed, so a second call
                 // on the same command adds another @file parameter.
-                myCommand.Parameters.Add(new SqlParameter("@file", (object)filebinaryarray));
+                myCommand.Parameters.Add(new SqlParameter("@file", filebinaryarray));
                 myCommand.ExecuteNonQuery();
 
                 return true;

@@ -67,11 +67,10 @@ namespace SelroRo
                 elementList[boosterIndex].Create(CreateConditionId(boosterDataItemArray[0].ToString(), "wcat_booster", "", "Trykforøger/Reduktion"), "Trykforøger/Reduktion nr. " + boosterDataItemArray[1].ToString(), CreateLabel("t") + boosterDataItemArray[4].ToString(), boosterItemList, (boosterIndex + 1));
             }
 
-            // DataElement[] is assigned to Element[] through array covariance, so no copy is made.
+            // DataElement[] is returned as Element[] through array covariance, so no copy is made.
             // Storing anything other than a DataElement into this array later would throw
             // ArrayTypeMismatchException.
-            Teltevik.entities.request.Element[] elements = elementList;
-            return elements;
+            return elementList;
         }
 
         /*
@@ -93,8 +92,7 @@ namespace SelroRo
             {
                 // An empty array rather than null is returned, so callers can concatenate or
                 // iterate the result without a null check.
-                Teltevik.entities.request.DataElement[] emptyList = new Teltevik.entities.request.DataElement[0];
-                return emptyList;
+                return new Teltevik.entities.request.DataElement[0];
             }
             // Only the first row is used and any further rows are ignored. Column 0 is the record
             // id that suffixes every field id below, so each field maps back to this one record.
@@ -206,8 +204,7 @@ namespace SelroRo
 
             // DataElement[] is returned as Element[] through array covariance, without copying.
             // Writing a non-DataElement into it would throw ArrayTypeMismatchException.
-            Teltevik.entities.request.Element[] distSystemElements = distSystemElementList;
-            return distSystemElements;
+            return distSystemElementList;
         }
     }
 }

@@ -574,12 +574,10 @@ namespace SelroRo
         private Teltevik.entities.request.Element[] CreateElementList_Control(DataTable dataTable, bool geolocationEnabled)
         {
             int dataRows = dataTable.Rows.Count;
-            Teltevik.entities.request.Element[] allElements1;
             // The array's runtime type is DataElement[]. Storing any other Element subtype in it
             // would throw ArrayTypeMismatchException, even though the variable is declared as
             // Element[].
             Teltevik.entities.request.Element[] allElements = new Teltevik.entities.request.DataElement[dataRows];
-            allElements1 = allElements;
 
            
             for (int i = 0; i < dataRows; i++)
@@ -611,8 +609,8 @@ namespace SelroRo
                     // The element key is the checkpoint key plus "$Checkpoint", and its display
                     // position is i + 1. A table with rows in the order r0, r1 gives positions 1,
                     // 2. Duplicate keys in column 0 produce duplicate element and field keys.
-                    allElements1[i] = new Teltevik.entities.request.DataElement();
-                    ((Teltevik.entities.request.DataElement)allElements1[i]).Create(objs[0].ToString() + "$Checkpoint", "Kontrolpunkt: " + objs[1].ToString(), objs[3].ToString(), dataItems, i + 1);
+                    allElements[i] = new Teltevik.entities.request.DataElement();
+                    ((Teltevik.entities.request.DataElement)allElements[i]).Create(objs[0].ToString() + "$Checkpoint", "Kontrolpunkt: " + objs[1].ToString(), objs[3].ToString(), dataItems, i + 1);
                 }
                 else
                 {
@@ -628,11 +626,11 @@ namespace SelroRo
                     ((Teltevik.entities.request.Picture)dataItems[2]).Create("ind_inspec_report_media$Picture$" + objs[0].ToString(), "Billede", mandatorys[1], "", new byte[0], geolocationEnabled);
                     dataItems[3] = new Teltevik.entities.request.Audio();
                     ((Teltevik.entities.request.Audio)dataItems[3]).Create("ind_inspec_report_media$Audio$" + objs[0].ToString(), "Lyd", mandatorys[2], "", new byte[0], false);
-                    allElements1[i] = new Teltevik.entities.request.DataElement();
-                    ((Teltevik.entities.request.DataElement)allElements1[i]).Create(objs[0].ToString() + "$Checkpoint", "Kontrolpunkt: " + objs[1].ToString(), objs[3].ToString(), dataItems, i + 1);
+                    allElements[i] = new Teltevik.entities.request.DataElement();
+                    ((Teltevik.entities.request.DataElement)allElements[i]).Create(objs[0].ToString() + "$Checkpoint", "Kontrolpunkt: " + objs[1].ToString(), objs[3].ToString(), dataItems, i + 1);
                 }
             }
-            return allElements1;
+            return allElements;
         }
 
         /// <summary>

@@ -218,23 +218,23 @@ namespace SelroRo
                    new KeyValuePair(),
                    new KeyValuePair(),
                 };
-            ((KeyValuePair)codeList[0]).Create("godk_12_2", "Godkendelse §12", 1);
-            ((KeyValuePair)codeList[1]).Create("godk_11", "Godkendelse §11", 2);
-            ((KeyValuePair)codeList[2]).Create("husdyr_til", "Husdyrbrugtilladelse §10", 3);
-            ((KeyValuePair)codeList[3]).Create("godk_16", "Godkendelse §16", 4);
-            ((KeyValuePair)codeList[4]).Create("til_11_3", "Tillæg §11, 3", 5);
-            ((KeyValuePair)codeList[5]).Create("til_12_3", "Tillæg §12, 3", 6);
-            ((KeyValuePair)codeList[6]).Create("godkend", "Godkendelse §33", 7);
-            ((KeyValuePair)codeList[7]).Create("lk_godkend", "Lokaliseringsgodkendelse", 8);
+            codeList[0].Create("godk_12_2", "Godkendelse §12", 1);
+            codeList[1].Create("godk_11", "Godkendelse §11", 2);
+            codeList[2].Create("husdyr_til", "Husdyrbrugtilladelse §10", 3);
+            codeList[3].Create("godk_16", "Godkendelse §16", 4);
+            codeList[4].Create("til_11_3", "Tillæg §11, 3", 5);
+            codeList[5].Create("til_12_3", "Tillæg §12, 3", 6);
+            codeList[6].Create("godkend", "Godkendelse §33", 7);
+            codeList[7].Create("lk_godkend", "Lokaliseringsgodkendelse", 8);
 
-            ((KeyValuePair)codeList[8]).Create("anmeld_17", "Anmeldelse §17 (§15 bkg)", 9);
-            ((KeyValuePair)codeList[9]).Create("revurd", "Revurdering", 10);
-            ((KeyValuePair)codeList[10]).Create("anmeld_19", "Anmeldelse §17 (§19 bkg)", 11);
-            ((KeyValuePair)codeList[11]).Create("anmeld_315", "Anmeldelse 3-15 DE", 12);
-            ((KeyValuePair)codeList[12]).Create("revurd_ajf", "Revurdering ajourført", 13);
+            codeList[8].Create("anmeld_17", "Anmeldelse §17 (§15 bkg)", 9);
+            codeList[9].Create("revurd", "Revurdering", 10);
+            codeList[10].Create("anmeld_19", "Anmeldelse §17 (§19 bkg)", 11);
+            codeList[11].Create("anmeld_315", "Anmeldelse 3-15 DE", 12);
+            codeList[12].Create("revurd_ajf", "Revurdering ajourført", 13);
 
-            ((KeyValuePair)codeList[13]).Create("ej_godk", "Uden godkendelse", 14);
-            ((KeyValuePair)codeList[14]).Create("MULLE", "", 15);
+            codeList[13].Create("ej_godk", "Uden godkendelse", 14);
+            codeList[14].Create("MULLE", "", 15);
 
 
             // The item order here is the order in which the fields are displayed and filled below.
@@ -469,9 +469,9 @@ namespace SelroRo
                    new KeyValuePair(),
                    new KeyValuePair()
                 };
-            ((KeyValuePair)codeList[0]).Create("1", "Ja", 1);
-            ((KeyValuePair)codeList[1]).Create("0", "Nej", 2);
-            ((KeyValuePair)codeList[2]).Create("9", "?", 3);
+            codeList[0].Create("1", "Ja", 1);
+            codeList[1].Create("0", "Nej", 2);
+            codeList[2].Create("9", "?", 3);
 
 
             DataItem[] itemList_Voc1 = new DataItem[]{

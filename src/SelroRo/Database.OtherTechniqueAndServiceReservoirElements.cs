@@ -23,8 +23,7 @@ namespace SelroRo
             // must exist in the dataset.
             if (dt1.Rows.Count == 0)
             {
-                DataElement[] elements2 = new DataElement[0];
-                return elements2;
+                return new DataElement[0];
             }
             // Row 0's first column is the record key. It is appended to every field id and passed
             // to every id helper, so the answers map back to this row.

@@ -126,76 +126,75 @@ namespace SelroRo
 						{
 							string [] tags = dataItems[d].Id.Split (new Char[] {'$'});
 							string value = dataItems[d].Value.Replace ("\n", newLine);
-							string escapedValue = value; // the Sql_Update_* builders escape it
 							string update_sql = "";
 
 							switch (tags[0])
 							{
 							case "site":
-								update_sql = Sql_Update_site (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_site (tags[1], tags[2], value);
 								break;
 							case "ind_enforce":
-								update_sql = Sql_Update_ind_enforce (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_ind_enforce (tags[1], tags[2], value);
 								break;
 							case "wcat_preparedness":
-								update_sql = Sql_Update_wcat_preparedness (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_preparedness (tags[1], tags[2], value);
 								break;
 							case "sampling_place":
-								update_sql = Sql_Update_sampling_place (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_sampling_place (tags[1], tags[2], value);
 								break;
 							case "ind_evaluation":
-								update_sql = Sql_Update_ind_evaluation (tags[1], tags[2], tags[3], tags[4], escapedValue);
+								update_sql = Sql_Update_ind_evaluation (tags[1], tags[2], tags[3], tags[4], value);
 								break;
 							case "wcat_treatment_facility":
-								update_sql = Sql_Update_wcat_treatment_facility (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_treatment_facility (tags[1], tags[2], value);
 								break;
 							case "wcat_filter":
-								update_sql = Sql_Update_wcat_filter (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_filter (tags[1], tags[2], value);
 								break;
 							case "wcat_oxygenation":
-								update_sql = Sql_Update_wcat_oxygenation (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_oxygenation (tags[1], tags[2], value);
 								break;
 							case "wcat_special_water_treatment":
-								update_sql = Sql_Update_wcat_special_water_treatment (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_special_water_treatment (tags[1], tags[2], value);
 								break;
 							case "wcat_flush_water":
-								update_sql = Sql_Update_wcat_flush_water (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_flush_water (tags[1], tags[2], value);
 								break;
 							case "wcat_flush_pump":
-								update_sql = Sql_Update_wcat_flush_pump (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_flush_pump (tags[1], tags[2], value);
 								break;
 							case "wcat_other_technique":
-								update_sql = Sql_Update_wcat_other_technique (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_other_technique (tags[1], tags[2], value);
 								break;
 							case "wcat_water_gauge":
-								update_sql = Sql_Update_wcat_water_gauge (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_water_gauge (tags[1], tags[2], value);
 								break;
 							case "wcat_service_reservoir":
-								update_sql = Sql_Update_wcat_service_reservoir (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_service_reservoir (tags[1], tags[2], value);
 								break;
 							case "wcat_hydrophore":
-								update_sql = Sql_Update_wcat_hydrophore (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_hydrophore (tags[1], tags[2], value);
 								break;
 							case "wcat_service_pump":
-								update_sql = Sql_Update_wcat_service_pump (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_service_pump (tags[1], tags[2], value);
 								break;
 							case "wcat_water_tower":
-								update_sql = Sql_Update_wcat_water_tower (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_water_tower (tags[1], tags[2], value);
 								break;
 							case "wcat_booster":
-								update_sql = Sql_Update_wcat_booster (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_booster (tags[1], tags[2], value);
 								break;
 							case "wcat_dist_system":
-								update_sql = Sql_Update_wcat_dist_system (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_dist_system (tags[1], tags[2], value);
 								break;
 							case "wcat_dist_system_pipeline":
-								update_sql = Sql_Update_wcat_dist_system_pipeline (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_wcat_dist_system_pipeline (tags[1], tags[2], value);
 								break;
 							case "bor_borings_info":
-								update_sql = Sql_Update_bor_borings_info (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_bor_borings_info (tags[1], tags[2], value);
 								break;
 							case "ind_inspec_real":
-								update_sql = Sql_Update_ind_inspec_real (tags[1], tags[2], escapedValue);
+								update_sql = Sql_Update_ind_inspec_real (tags[1], tags[2], value);
 								break;
 							case "wcat_inspec_report":
 								if (tags[1].Equals ("attr_comments"))
@@ -204,11 +203,11 @@ namespace SelroRo
 									{
 										continue;
 									}
-									update_sql = Sql_Update_wcat_inspec_report (tags[1], relationId.insp_seq_no, tags[2], tags[3], tags[4], tags[5], tags[6], escapedValue);
+									update_sql = Sql_Update_wcat_inspec_report (tags[1], relationId.insp_seq_no, tags[2], tags[3], tags[4], tags[5], tags[6], value);
 								}
 								else
 								{
-									update_sql = Sql_Update_wcat_inspec_report (tags[1], relationId.insp_seq_no, tags[2], tags[3], tags[4], tags[5], escapedValue);
+									update_sql = Sql_Update_wcat_inspec_report (tags[1], relationId.insp_seq_no, tags[2], tags[3], tags[4], tags[5], value);
 								}
 								break;
 							case "wcat_inspec_report_media":
@@ -279,7 +278,7 @@ namespace SelroRo
 
 							if (! UpdateDB (update_sql))
 							{
-								ReportUpdateError (relationId, tags[0], tags[1], escapedValue, eventLogSource);
+								ReportUpdateError (relationId, tags[0], tags[1], value, eventLogSource);
 							}
 						}
 					}
