@@ -106,7 +106,7 @@ namespace SelroRo
 
             // Each section is added only when its table has rows. Its position number is index +
             // 1, so positions stay gapless when a section is skipped.
-            if (noOfRows > 00)
+            if (noOfRows > 0)
             {
                 topLevelElements[index] = new GroupElement();
                 ((GroupElement)topLevelElements[index]).Create("t01", "Dyrehold - Registreret produktion", "Dyreart, staldtype, antal dyr, antal DE, flydende og fast gødningsproduktion pr. år", elements, index + 1);
@@ -196,7 +196,7 @@ namespace SelroRo
 
             // The permitted-production group t02 follows the same rule. Its position depends on
             // whether t01 was added.
-            if (noOfRows > 00)
+            if (noOfRows > 0)
             {
                 topLevelElements[index] = new GroupElement();
                 ((GroupElement)topLevelElements[index]).Create("t02", "Dyrehold - Tilladt produktion", "Dyreart, staldtype, antal dyr, tid på stald, antal DE, tilladelsesdato, udløbsdato", elements, index + 1);

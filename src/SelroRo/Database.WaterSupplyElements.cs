@@ -619,7 +619,7 @@ namespace SelroRo
                 Teltevik.entities.request.DataItem[] dataItems_ = { new Teltevik.entities.request.Text(), new Teltevik.entities.request.SingleSelect(), new Teltevik.entities.request.Text(),
                    new Teltevik.entities.request.Text(), new Teltevik.entities.request.Picture(), new Teltevik.entities.request.Audio()};
 
-                ((Teltevik.entities.request.Text)dataItems_[0]).Create("sampling_place$place_name$" + value_[0].ToString(), "Navn", false, false, value_[2].ToString(), 6*10);
+                ((Teltevik.entities.request.Text)dataItems_[0]).Create("sampling_place$place_name$" + value_[0].ToString(), "Navn", false, false, value_[2].ToString(), 60);
                 ((Teltevik.entities.request.SingleSelect)dataItems_[1]).Create("sampling_place$place_type_id$" + value_[0].ToString(), "Type", false, typeKeyValuePairList, value_[3].ToString());
                 ((Teltevik.entities.request.Text)dataItems_[2]).Create("sampling_place$comments$" + value_[0].ToString(), "Bemærkning", false, false, value_[4].ToString(), 255);
                 ((Teltevik.entities.request.Text)dataItems_[3]).Create(
